@@ -123,7 +123,7 @@ namespace IVR_Editor.Manager.Project
 		{
 			get
 			{
-				string[] sParam = m_sProjectPath.Split('\\');
+				string[] sParam = m_sProjectPath.Split('\\', '/');
 				return sParam[sParam.Length -1];
 			}
 		}

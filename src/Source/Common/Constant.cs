@@ -181,7 +181,7 @@ namespace IVR_Editor.Comm
 		}
 		public static string GetFileNameFromPath(string sPath)
 		{
-			string[] substring = sPath.Split('\\');
+			string[] substring = sPath.Split('\\', '/');
 			return (substring[substring.Length - 1]);
 		}
 
@@ -192,7 +192,7 @@ namespace IVR_Editor.Comm
 		}
 		public static string GetParentPath(string sPath)
 		{
-			int index = sPath.LastIndexOf('\\');
+			int index = sPath.LastIndexOfAny(new char[] {'\\', '/'});
 			if(index >= 0)
 			{
 				return sPath.Substring(0, index);

@@ -611,7 +611,7 @@ namespace IVR_Editor.Manager.Diagram
         }
         else if (VariableInfo.IsConstantType(varInfo.VariableType) == false)
         {//VariableType이 Constant이 아닌 경우 존재하는 variable 인지 체크한다.
-          Variable oVariable = m_oDiagramManager.GetVariableFromName(param.Variable.Name);
+          VariableInfo oVariable = m_oDiagramManager.GetVariableFromName(param.Variable.Name);
           if(oVariable==null)
           {
             errorString = "The input variable ( Paramter :" + param.Name + " ) does not exist";

@@ -193,7 +193,7 @@ namespace IVR_Editor.Manager.Transcoding
 			}
 			else if( m_enTranscodingSource == TranscodingSource.CommonVoice )
 			{
-				sTransTargetDir = oTranscodingWork.SourceFilePath.Replace("\\" + oTranscodingWork.SourceFileName , "");
+				sTransTargetDir = Constant.GetParentPath( oTranscodingWork.SourceFilePath );
 				sWorkingTargetDir = string.Empty;
 
 				if( oTranscodingWork.TranscodingType != TranscodingTypes.delete )

@@ -363,7 +363,6 @@ namespace XPTable.Models
 				Column oColumn = m_oColumnModel.Columns[i];
 				DataGridViewColumn oGridColumn = m_oGrid.Columns[i];
 				int nWidth = Math.Max(oColumn.Width, oGridColumn.MinimumWidth);
-				bool bReadOnly = !oColumn.Editable || oColumn is ComboBoxColumn;
 
 				if(oGridColumn.HeaderText != oColumn.Text)
 				{
@@ -372,10 +371,6 @@ namespace XPTable.Models
 				if(oGridColumn.Width != nWidth)
 				{
 					oGridColumn.Width = nWidth;
-				}
-				if(oGridColumn.ReadOnly != bReadOnly)
-				{
-					oGridColumn.ReadOnly = bReadOnly;
 				}
 			}
 		}
@@ -413,11 +408,6 @@ namespace XPTable.Models
 			{
 				oGridRow.Height = nHeight;
 			}
-			bool bReadOnly = !oRow.Enabled || !oRow.Editable;
-			if(oGridRow.ReadOnly != bReadOnly)
-			{
-				oGridRow.ReadOnly = bReadOnly;
-			}
 			Color oForeColor = oRow.Enabled ? Color.Empty : SystemColors.GrayText;
 			if(oGridRow.DefaultCellStyle.ForeColor != oForeColor)
 			{
@@ -427,6 +417,7 @@ namespace XPTable.Models
 
 			Cell oCell = null;
 			object oValue = null;
+			bool bReadOnly = false;
 			DataGridViewCell oGridCell = null;
 			for(int i = 0; i < m_oGridColumns.Count; i++)
 			{
@@ -444,10 +435,12 @@ namespace XPTable.Models
 				{
 					oGridCell.Value = oValue;
 				}
-				// a grid cell without a model cell is read-only (Mono's check boxes ignore a cancelled CellBeginEdit)
-				if(oGridCell.ReadOnly != (oCell == null) && !oGridRow.ReadOnly && !oGridCell.OwningColumn.ReadOnly)
+				// read-only is set cell by cell only (Mono lets a cell's own flag win over its row's
+				// and its check boxes ignore a cancelled CellBeginEdit); combo cells are edited by the drop-down
+				bReadOnly = !CanEdit(nIndex, i) || m_oGridColumns[i] is ComboBoxColumn;
+				if(oGridCell.ReadOnly != bReadOnly)
 				{
-					oGridCell.ReadOnly = (oCell == null);
+					oGridCell.ReadOnly = bReadOnly;
 				}
 			}
 		}
@@ -610,6 +603,7 @@ namespace XPTable.Models
 
 		private void m_oGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
 		{
+			Console.WriteLine("DBG begin " + e.RowIndex + "," + e.ColumnIndex);
 			if(!CanEdit(e.RowIndex, e.ColumnIndex))
 			{
 				e.Cancel = true;
@@ -685,6 +679,7 @@ namespace XPTable.Models
 		/// </summary>
 		private void PushCell(int nRow, int nColumn)
 		{
+			Console.WriteLine("DBG push " + nRow + "," + nColumn + " sync=" + m_bSyncing + (nRow >= 0 && nColumn >= 0 ? " v=" + m_oGrid.Rows[nRow].Cells[nColumn].Value + " can=" + CanEdit(nRow, nColumn) : ""));
 			if(m_bSyncing || nRow < 0 || nColumn < 0)
 			{
 				return;

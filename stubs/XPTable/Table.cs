@@ -70,10 +70,8 @@ namespace XPTable.Models
 			m_oGrid.BackgroundColor			= SystemColors.Window;
 			m_oGrid.BorderStyle				= BorderStyle.FixedSingle;
 			m_oGrid.CellBorderStyle			= DataGridViewCellBorderStyle.None;
-			m_oGrid.CellBeginEdit					+= new DataGridViewCellCancelEventHandler(m_oGrid_CellBeginEdit);
 			m_oGrid.CellValueChanged				+= new DataGridViewCellEventHandler(m_oGrid_CellValueChanged);
 			m_oGrid.CellEndEdit						+= new DataGridViewCellEventHandler(m_oGrid_CellEndEdit);
-			m_oGrid.CurrentCellDirtyStateChanged	+= new EventHandler(m_oGrid_CurrentCellDirtyStateChanged);
 			m_oGrid.EditingControlShowing			+= new DataGridViewEditingControlShowingEventHandler(m_oGrid_EditingControlShowing);
 			m_oGrid.CellClick						+= new DataGridViewCellEventHandler(m_oGrid_CellClick);
 			m_oGrid.CellMouseDown					+= new DataGridViewCellMouseEventHandler(m_oGrid_CellMouseDown);
@@ -413,6 +411,7 @@ namespace XPTable.Models
 			{
 				oGridRow.DefaultCellStyle.ForeColor				= oForeColor;
 				oGridRow.DefaultCellStyle.SelectionForeColor	= oForeColor;
+				m_oGrid.InvalidateRow(nIndex);
 			}
 
 			Cell oCell = null;
@@ -435,9 +434,10 @@ namespace XPTable.Models
 				{
 					oGridCell.Value = oValue;
 				}
-				// read-only is set cell by cell only (Mono lets a cell's own flag win over its row's
-				// and its check boxes ignore a cancelled CellBeginEdit); combo cells are edited by the drop-down
-				bReadOnly = !CanEdit(nIndex, i) || m_oGridColumns[i] is ComboBoxColumn;
+				// the grid edits texts only: combo cells are edited by the drop-down and check boxes
+				// toggled on click by the table (Mono's check boxes do not always commit); read-only is set
+				// cell by cell only (Mono lets a cell's own flag win over its row's)
+				bReadOnly = !CanEdit(nIndex, i) || m_oGridColumns[i] is ComboBoxColumn || m_oGridColumns[i] is CheckBoxColumn;
 				if(oGridCell.ReadOnly != bReadOnly)
 				{
 					oGridCell.ReadOnly = bReadOnly;
@@ -601,26 +601,6 @@ namespace XPTable.Models
 
 		#region Grid events
 
-		private void m_oGrid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
-		{
-			Console.WriteLine("DBG begin " + e.RowIndex + "," + e.ColumnIndex);
-			if(!CanEdit(e.RowIndex, e.ColumnIndex))
-			{
-				e.Cancel = true;
-			}
-		}
-
-		private void m_oGrid_CurrentCellDirtyStateChanged(object sender, EventArgs e)
-		{
-			// a check box goes to the model on click
-			DataGridViewCell oCurrent = m_oGrid.CurrentCell;
-			if(m_oGrid.IsCurrentCellDirty && oCurrent != null && oCurrent.ColumnIndex < m_oGridColumns.Count
-				&& m_oGridColumns[oCurrent.ColumnIndex] is CheckBoxColumn)
-			{
-				m_oGrid.CommitEdit(DataGridViewDataErrorContexts.Commit);
-			}
-		}
-
 		private void m_oGrid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
 		{
 			e.Control.TextChanged -= new EventHandler(m_oEditingControl_TextChanged);
@@ -675,31 +655,22 @@ namespace XPTable.Models
 		}
 
 		/// <summary>
-		/// Writes the grid value at (nColumn, nRow) to the model cell.
+		/// Writes the grid text at (nColumn, nRow) to the model cell.
 		/// </summary>
 		private void PushCell(int nRow, int nColumn)
 		{
-			Console.WriteLine("DBG push " + nRow + "," + nColumn + " sync=" + m_bSyncing + (nRow >= 0 && nColumn >= 0 ? " v=" + m_oGrid.Rows[nRow].Cells[nColumn].Value + " can=" + CanEdit(nRow, nColumn) : ""));
 			if(m_bSyncing || nRow < 0 || nColumn < 0)
 			{
 				return;
 			}
-			if(!CanEdit(nRow, nColumn))
+			if(!CanEdit(nRow, nColumn) || !(m_oGridColumns[nColumn] is TextColumn))
 			{
-				// not editable: show the model again
+				// not edited in the grid: show the model again
 				SyncGrid();
 				return;
 			}
-			Cell oCell = GetCell(nRow, nColumn);
 			object oValue = m_oGrid.Rows[nRow].Cells[nColumn].Value;
-			if(m_oGridColumns[nColumn] is CheckBoxColumn)
-			{
-				oCell.Checked = (oValue is bool) && (bool)oValue;
-			}
-			else
-			{
-				oCell.Text = (oValue == null) ? "" : oValue.ToString();
-			}
+			GetCell(nRow, nColumn).Text = (oValue == null) ? "" : oValue.ToString();
 		}
 
 		private void m_oGrid_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -720,6 +691,11 @@ namespace XPTable.Models
 			else if(oColumn is ComboBoxColumn)
 			{
 				BeginComboEdit(e.RowIndex, e.ColumnIndex);
+			}
+			else if(oColumn is CheckBoxColumn && CanEdit(e.RowIndex, e.ColumnIndex))
+			{
+				Cell oCell = GetCell(e.RowIndex, e.ColumnIndex);
+				oCell.Checked = !oCell.Checked;
 			}
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Media;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using IVR_Editor.Comm;
 using IVR_Editor.Manager.Transcoding;
@@ -17,10 +16,8 @@ namespace IVR_Editor.Form
 	{
 		private System.Windows.Forms.Label m_lbFile;
 		private System.Windows.Forms.Label m_lbFileName;
-		private System.Windows.Forms.Label m_lbStatus;
 		private System.Windows.Forms.Button m_btnOpen;
 		private System.Windows.Forms.Button m_btnPlay;
-		private System.Windows.Forms.Button m_btnStop;
 		private System.Windows.Forms.Button m_btnClose;
 		private System.Windows.Forms.OpenFileDialog m_oOpenFileDlg;
 		private System.ComponentModel.Container components = null;
@@ -75,10 +72,8 @@ namespace IVR_Editor.Form
 		{
 			this.m_lbFile = new System.Windows.Forms.Label();
 			this.m_lbFileName = new System.Windows.Forms.Label();
-			this.m_lbStatus = new System.Windows.Forms.Label();
 			this.m_btnOpen = new System.Windows.Forms.Button();
 			this.m_btnPlay = new System.Windows.Forms.Button();
-			this.m_btnStop = new System.Windows.Forms.Button();
 			this.m_btnClose = new System.Windows.Forms.Button();
 			this.m_oOpenFileDlg = new System.Windows.Forms.OpenFileDialog();
 			this.SuspendLayout();
@@ -100,51 +95,34 @@ namespace IVR_Editor.Form
 			this.m_lbFileName.TabIndex = 1;
 			this.m_lbFileName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			// 
-			// m_lbStatus
-			// 
-			this.m_lbStatus.Location = new System.Drawing.Point(64, 46);
-			this.m_lbStatus.Name = "m_lbStatus";
-			this.m_lbStatus.Size = new System.Drawing.Size(328, 20);
-			this.m_lbStatus.TabIndex = 2;
-			// 
 			// m_btnOpen
 			// 
 			this.m_btnOpen.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.m_btnOpen.Location = new System.Drawing.Point(16, 76);
+			this.m_btnOpen.Location = new System.Drawing.Point(16, 52);
 			this.m_btnOpen.Name = "m_btnOpen";
 			this.m_btnOpen.Size = new System.Drawing.Size(80, 24);
-			this.m_btnOpen.TabIndex = 3;
+			this.m_btnOpen.TabIndex = 2;
 			this.m_btnOpen.Text = "Open...";
 			this.m_btnOpen.Click += new System.EventHandler(this.m_btnOpen_Click);
 			// 
 			// m_btnPlay
 			// 
 			this.m_btnPlay.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.m_btnPlay.Location = new System.Drawing.Point(120, 76);
+			this.m_btnPlay.Location = new System.Drawing.Point(120, 52);
 			this.m_btnPlay.Name = "m_btnPlay";
 			this.m_btnPlay.Size = new System.Drawing.Size(80, 24);
-			this.m_btnPlay.TabIndex = 4;
+			this.m_btnPlay.TabIndex = 3;
 			this.m_btnPlay.Text = "Play";
 			this.m_btnPlay.Click += new System.EventHandler(this.m_btnPlay_Click);
-			// 
-			// m_btnStop
-			// 
-			this.m_btnStop.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.m_btnStop.Location = new System.Drawing.Point(208, 76);
-			this.m_btnStop.Name = "m_btnStop";
-			this.m_btnStop.Size = new System.Drawing.Size(80, 24);
-			this.m_btnStop.TabIndex = 5;
-			this.m_btnStop.Text = "Stop";
-			this.m_btnStop.Click += new System.EventHandler(this.m_btnStop_Click);
 			// 
 			// m_btnClose
 			// 
 			this.m_btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			this.m_btnClose.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.m_btnClose.Location = new System.Drawing.Point(312, 76);
+			this.m_btnClose.Location = new System.Drawing.Point(312, 52);
 			this.m_btnClose.Name = "m_btnClose";
 			this.m_btnClose.Size = new System.Drawing.Size(80, 24);
-			this.m_btnClose.TabIndex = 6;
+			this.m_btnClose.TabIndex = 4;
 			this.m_btnClose.Text = "Close";
 			this.m_btnClose.Click += new System.EventHandler(this.m_btnClose_Click);
 			// 
@@ -157,13 +135,11 @@ namespace IVR_Editor.Form
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(6, 15);
 			this.CancelButton = this.m_btnClose;
-			this.ClientSize = new System.Drawing.Size(410, 116);
+			this.ClientSize = new System.Drawing.Size(410, 92);
 			this.Controls.Add(this.m_lbFile);
 			this.Controls.Add(this.m_lbFileName);
-			this.Controls.Add(this.m_lbStatus);
 			this.Controls.Add(this.m_btnOpen);
 			this.Controls.Add(this.m_btnPlay);
-			this.Controls.Add(this.m_btnStop);
 			this.Controls.Add(this.m_btnClose);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
@@ -192,15 +168,13 @@ namespace IVR_Editor.Form
 
 		#region Play functions
 		/// <summary>
-		/// Sets the file to play and the buttons
+		/// Sets the file to play
 		/// </summary>
 		private void SetFile(string sPath)
 		{
 			m_sFilePath				= sPath;
 			m_lbFileName.Text		= sPath;
-			m_lbStatus.Text			= string.Empty;
 			m_btnPlay.Enabled		= sPath.Length > 0;
-			m_btnStop.Enabled		= false;
 		}
 
 		/// <summary>
@@ -231,7 +205,8 @@ namespace IVR_Editor.Form
 		}
 
 		/// <summary>
-		/// Rewrites an a-law or mu-law wave file as 16 bit PCM (Mono's SoundPlayer plays linear PCM only)
+		/// Rewrites a mu-law or a-law wave file (sox makes them of pcm and alaw files) as 16 bit PCM:
+		/// Mono's SoundPlayer plays only linear PCM and is silent on these
 		/// </summary>
 		private static void ExpandG711Wave(string sWavePath)
 		{
@@ -240,112 +215,34 @@ namespace IVR_Editor.Form
 			if(nFormat != 6 && nFormat != 7)
 				return;
 
-			// find the data chunk
 			int		nPos		= 12;
-			while(nPos + 8 <= oData.Length && Encoding.ASCII.GetString(oData, nPos, 4) != "data")
+			while(Encoding.ASCII.GetString(oData, nPos, 4) != "data")
 				nPos			+= 8 + BitConverter.ToInt32(oData, nPos + 4);
-			if(nPos + 8 > oData.Length)
-				return;
-
-			int		nCount		= Math.Min(BitConverter.ToInt32(oData, nPos + 4), oData.Length - nPos - 8);
-			short	nChannels	= BitConverter.ToInt16(oData, 22);
-			int		nRate		= BitConverter.ToInt32(oData, 24);
+			int		nCount		= oData.Length - nPos - 8;
 
 			using(BinaryWriter oWriter = new BinaryWriter(File.Create(sWavePath)))
-			{
+			{	// 8000 Hz mono, as TranscodingProvider converts
 				oWriter.Write(Encoding.ASCII.GetBytes("RIFF"));
 				oWriter.Write(36 + nCount * 2);
 				oWriter.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
 				oWriter.Write(16);
 				oWriter.Write((short)1);
-				oWriter.Write(nChannels);
-				oWriter.Write(nRate);
-				oWriter.Write(nRate * nChannels * 2);
-				oWriter.Write((short)(nChannels * 2));
+				oWriter.Write((short)1);
+				oWriter.Write(8000);
+				oWriter.Write(16000);
+				oWriter.Write((short)2);
 				oWriter.Write((short)16);
 				oWriter.Write(Encoding.ASCII.GetBytes("data"));
 				oWriter.Write(nCount * 2);
-				for(int i = 0; i < nCount; i++)
-				{
-					if(nFormat == 6)
-						oWriter.Write(ALawToLinear(oData[nPos + 8 + i]));
-					else
-						oWriter.Write(MuLawToLinear(oData[nPos + 8 + i]));
+				for(int i = nPos + 8; i < oData.Length; i++)
+				{	// G.711: sign bit (set: negative), 3 bit segment, 4 bit step
+					int nValue		= oData[i] ^ (nFormat == 7 ? 0xFF : 0xD5);
+					int nSegment	= (nValue >> 4) & 7;
+					int nStep		= nValue & 15;
+					int nLinear		= nFormat == 7 ? (((nStep << 3) + 0x84) << nSegment) - 0x84
+									: nSegment == 0 ? (nStep << 4) + 8 : ((nStep << 4) + 0x108) << (nSegment - 1);
+					oWriter.Write((short)((nValue & 0x80) != 0 ? -nLinear : nLinear));
 				}
-			}
-		}
-
-		/// <summary>
-		/// G.711 a-law sample to 16 bit linear
-		/// </summary>
-		private static short ALawToLinear(byte nValue)
-		{
-			int nA			= nValue ^ 0x55;
-			int nSegment	= (nA & 0x70) >> 4;
-			int nT			= (nA & 0x0F) << 4;
-			if(nSegment == 0)
-				nT			+= 8;
-			else
-				nT			= (nT + 0x108) << (nSegment - 1);
-			return (short)((nA & 0x80) != 0 ? nT : -nT);
-		}
-
-		/// <summary>
-		/// G.711 mu-law sample to 16 bit linear
-		/// </summary>
-		private static short MuLawToLinear(byte nValue)
-		{
-			int nU			= ~nValue & 0xFF;
-			int nT			= (((nU & 0x0F) << 3) + 0x84) << ((nU & 0x70) >> 4);
-			return (short)((nU & 0x80) != 0 ? 0x84 - nT : nT - 0x84);
-		}
-
-		/// <summary>
-		/// Plays the sound to its end on a worker thread, so the window stays alive
-		/// </summary>
-		private void PlayThread(object oPlayer)
-		{
-			try
-			{
-				((SoundPlayer)oPlayer).PlaySync();
-			}
-			catch(Exception)
-			{
-			}
-
-			try
-			{
-				BeginInvoke(new PlayFinishedDelegate(PlayFinished), new object[] { oPlayer });
-			}
-			catch(Exception)
-			{	// the window is closed
-			}
-		}
-
-		private delegate void PlayFinishedDelegate(SoundPlayer oPlayer);
-
-		/// <summary>
-		/// Resets the buttons when the sound being played has ended
-		/// </summary>
-		private void PlayFinished(SoundPlayer oPlayer)
-		{
-			if(oPlayer == m_oPlayer)
-			{
-				m_oPlayer			= null;
-				m_lbStatus.Text		= "Stopped";
-				m_btnStop.Enabled	= false;
-			}
-		}
-
-		/// <summary>
-		/// Stops the sound being played
-		/// </summary>
-		private void StopPlay()
-		{
-			if(m_oPlayer != null)
-			{
-				m_oPlayer.Stop();
-				m_oPlayer			= null;
 			}
 		}
 		#endregion
@@ -354,40 +251,22 @@ namespace IVR_Editor.Form
 		private void m_btnOpen_Click(object sender, System.EventArgs e)
 		{
 			if(m_oOpenFileDlg.ShowDialog(this) == DialogResult.OK)
-			{
-				StopPlay();
 				SetFile(m_oOpenFileDlg.FileName);
-			}
 		}
 
 		private void m_btnPlay_Click(object sender, System.EventArgs e)
 		{
-			StopPlay();
 			try
 			{
-				SoundPlayer oPlayer	= new SoundPlayer(GetWaveFile());
-				oPlayer.Load();
-				m_oPlayer			= oPlayer;
-
-				Thread oThread		= new Thread(new ParameterizedThreadStart(PlayThread));
-				oThread.IsBackground	= true;
-				oThread.Start(oPlayer);
-
-				m_lbStatus.Text		= "Playing";
-				m_btnStop.Enabled	= true;
+				if(m_oPlayer != null)
+					m_oPlayer.Stop();
+				m_oPlayer			= new SoundPlayer(GetWaveFile());
+				m_oPlayer.Play();
 			}
 			catch(Exception ex)
 			{
-				m_lbStatus.Text		= string.Empty;
 				MessageBox.Show(this, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-		}
-
-		private void m_btnStop_Click(object sender, System.EventArgs e)
-		{
-			StopPlay();
-			m_lbStatus.Text			= "Stopped";
-			m_btnStop.Enabled		= false;
 		}
 
 		private void m_btnClose_Click(object sender, System.EventArgs e)
@@ -397,7 +276,8 @@ namespace IVR_Editor.Form
 
 		private void VoicePlayFrm_Closed(object sender, System.EventArgs e)
 		{
-			StopPlay();
+			if(m_oPlayer != null)
+				m_oPlayer.Stop();
 		}
 		#endregion
 	}

@@ -3,6 +3,9 @@ using System.Collections;
 using System.Reflection;
 using System.Windows.Forms;
 
+// 화면 Test들은 같은 Application.OpenForms를 보므로 차례대로 실행한다.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IVR_Editor.Tests
 {
 	/// <summary>

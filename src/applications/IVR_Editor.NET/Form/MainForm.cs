@@ -1830,7 +1830,7 @@ namespace IVR_Editor.Form
 					if( MessageBox.Show(this, "Do you want to delete voice file?", "Voice File Delete", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes )
 					{
 						m_oMainProjectManager.DeleteAudioFileToProject(oSelProjNode.FilePath);
-						m_tvProjectView.Nodes.Remove(oSelProjNode);
+						oSelProjNode.Remove();
 					}
 				}
 			}

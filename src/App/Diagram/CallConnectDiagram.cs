@@ -433,7 +433,7 @@ namespace IVR_Editor.Manager.Diagram
 				}
 				else
 				{
-					if(VariableInfo.IsConstantType(oVariable.VariableType))
+					if(!VariableInfo.IsConstantType(oVariable.VariableType))
 					{
 
 						if(m_oDiagramManager.GetVariableFromName(oParam.Variable.Name) == null)

@@ -65,7 +65,7 @@ namespace IVR_Editor.Manager.Diagram
 
 			foreach(PlayInfo info in m_oPlayList)
 			{
-				if(info.Source.Length > 0)
+				if(info.Type == PlayInfo.PlayType.File && info.Source.Length > 0)
 				{
 					list.Add(info.Source);
 				}

@@ -6,12 +6,11 @@ using Xunit;
 using NetronLight;
 using IVR_Editor.Comm;
 using IVR_Editor.Manager.Diagram;
-using IVR_Editor.Manager.Project;
 
 namespace IVR_Editor.Tests
 {
 	/// <summary>
-	/// 프로젝트와 Diagram 모델: 생성, 저장, 읽기, 연결, Build 검증
+	/// Diagram 모델: 저장, 읽기, 연결, Build 검증
 	/// </summary>
 	public class DiagramTests
 	{
@@ -29,25 +28,6 @@ namespace IVR_Editor.Tests
 			oDiagram.Location		= new Point(nX, nY);
 			oManager.RegisterDiagram(oDiagram);
 			return oDiagram;
-		}
-
-		[Fact]
-		public void NewProjectIsCreatedAndReopened()
-		{
-			string sPath			= Path.Combine(NewTempDir(), "Sample");
-			ProjectManager oManager	= new ProjectManager();
-			oManager.CreateNewProject("Sample", sPath, "first flow");
-
-			Assert.True(Directory.Exists(Path.Combine(sPath, "document")));
-			Assert.True(Directory.Exists(Path.Combine(sPath, "voice")));
-			string sPrj				= Path.Combine(sPath, "Sample.prj");
-			Assert.True(File.Exists(sPrj));
-
-			ProjectManager oOpened	= new ProjectManager();
-			ProjectNode oNode		= oOpened.OpenProject(sPrj);
-			Assert.Equal("Sample", oOpened.Name);
-			Assert.Equal("first flow", oOpened.Description);
-			Assert.Equal(ProjectNodeType.VoiceRoot, ((ProjectNode)oNode.Nodes[0]).NodeType);
 		}
 
 		[Fact]

@@ -104,6 +104,13 @@ namespace IVR_Editor.Form
             APIInfo oAPIInfo = m_oRadiusDiagram.APIInfo;
             int i = 0;
 
+            // payment type first: it decides the parameter rows of the API
+            foreach( APIParam oTypeParam in oAPIInfo.ParamList )
+            {
+                if( oTypeParam.Name.CompareTo("type") == 0 )
+                    m_rbPostpaid.Checked = ( oTypeParam.Variable.Name == "TYPE_POSTPAID" );
+            }
+
             for( i=0; i<m_cbSystemAPIList.Items.Count; i++ )
             {
                 if( oAPIInfo.Name.CompareTo( ((ComboBoxItem)m_cbSystemAPIList.Items[i]).Name ) == 0 )

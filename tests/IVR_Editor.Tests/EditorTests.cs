@@ -452,6 +452,92 @@ namespace IVR_Editor.Tests
 			}
 		}
 
+		/// <summary>
+		/// 표의 둘째 칸들 ("a;b;c;")
+		/// </summary>
+		private static string Targets(object oForm, string sTableModel)
+		{
+			string sTargets		= "";
+			TableModel oModel	= (TableModel)Control(oForm, sTableModel);
+			for ( int i = 0; i < oModel.Rows.Count; i++ )
+			{
+				sTargets		+= oModel.Rows[i].Cells[1].Text + ";";
+			}
+			return sTargets;
+		}
+
+		private static RadiusPropEditor OpenRadiusEditor(RadiusDiagram oRadius, int nAPI)
+		{
+			RadiusPropEditor oEditor	= new RadiusPropEditor(oRadius);
+			oEditor.Show();
+			if ( nAPI > 0 )
+				((System.Windows.Forms.ComboBox)Control(oEditor, "m_cbSystemAPIList")).SelectedIndex	= nAPI;
+			return oEditor;
+		}
+
+		[Fact]
+		public void RadiusDiagramsOfAnOpenedProjectKeepParametersAndPaymentType()
+		{
+			BaseDiagram oStart			= AddDiagram(m_oManager, DiagramType.Start, 10);
+			GetNumDiagram oGetNum		= (GetNumDiagram)AddDiagram(m_oManager, DiagramType.GetNumber, 100);
+			RadiusDiagram oAuthen		= (RadiusDiagram)AddDiagram(m_oManager, DiagramType.Radius, 200);
+			RadiusDiagram oBalance		= (RadiusDiagram)AddDiagram(m_oManager, DiagramType.Radius, 300);
+			BaseDiagram oEnd			= AddDiagram(m_oManager, DiagramType.Disconnect, 400);
+			BaseDiagram oFail			= AddDiagram(m_oManager, DiagramType.Disconnect, 400);
+			Link(oStart, oGetNum);
+			Link(oGetNum, oAuthen);
+			Link(oBalance, oEnd);
+			string sInput				= oGetNum.DisplayName + "(Input)";
+
+			RadiusPropEditor oEditor	= OpenRadiusEditor(oAuthen, 2);
+			((RadioButton)Control(oEditor, "m_rbPostpaid")).Checked	= true;
+			SetTarget(oEditor, "m_oParamTableModel", "Default language", "English");
+			SetTarget(oEditor, "m_oParamTableModel", "Account Nubmer", sInput);
+			SetTarget(oEditor, "m_oParamTableModel", "Pin Nubmer", sInput);
+			((System.Windows.Forms.ComboBox)Control(oEditor, "m_cbVendor")).SelectedIndex	= 2;
+			SetTarget(oEditor, "m_oBranchTableModel", "OK", oBalance.DisplayName);
+			SetTarget(oEditor, "m_oBranchTableModel", "FAIL", oFail.DisplayName);
+			DialogAnswerer.Click(oEditor, "m_btnOk");
+			oEditor.Dispose();
+			string sAuthen				= oAuthen.DisplayName;
+			oEditor						= OpenRadiusEditor(oBalance, 4);
+			SetTarget(oEditor, "m_oParamTableModel", "Language", sAuthen + "(Language)");
+			SetTarget(oEditor, "m_oParamTableModel", "Currency", sAuthen + "(Currency)");
+			SetTarget(oEditor, "m_oParamTableModel", "Balance", sAuthen + "(Balance)");
+			DialogAnswerer.Click(oEditor, "m_btnOk");
+			oEditor.Dispose();
+			string sSav					= Path.Combine(Path.GetTempPath(), "ivrsav_" + Guid.NewGuid().ToString("N"));
+			XmlDocument oSaved			= m_oManager.BuildVxml(false);
+			oSaved.Save(sSav);
+
+			// File > Open: the Radius diagrams come back from index.sav
+			DiagramManager oLoaded		= new DiagramManager(new GraphControl());
+			try
+			{
+				oLoaded.LoadVxml(sSav);
+				oEditor						= OpenRadiusEditor((RadiusDiagram)oLoaded.GetDiagram(oBalance.ID), 0);
+				Assert.Equal(sAuthen + "(Language);" + sAuthen + "(Currency);" + sAuthen + "(Balance);",
+					Targets(oEditor, "m_oParamTableModel"));
+				DialogAnswerer.Click(oEditor, "m_btnOk");
+				oEditor.Dispose();
+				oEditor						= OpenRadiusEditor((RadiusDiagram)oLoaded.GetDiagram(oAuthen.ID), 0);
+				Assert.True(((RadioButton)Control(oEditor, "m_rbPostpaid")).Checked);
+				Assert.Equal("English;" + sInput + ";" + sInput + ";", Targets(oEditor, "m_oParamTableModel"));
+				Assert.Equal(oBalance.DisplayName + ";" + oFail.DisplayName + ";", Targets(oEditor, "m_oBranchTableModel"));
+				DialogAnswerer.Click(oEditor, "m_btnOk");
+				oEditor.Dispose();
+
+				XmlDocument oXml			= oLoaded.BuildVxml(true);
+				Assert.Equal(Find(oSaved, oAuthen, "").OuterXml, Find(oXml, oAuthen, "").OuterXml);
+				Assert.Equal(Find(oSaved, oBalance, "").OuterXml, Find(oXml, oBalance, "").OuterXml);
+				Assert.Equal("", ErrorsOf(oLoaded, oLoaded.GetDiagram(oAuthen.ID)) + ErrorsOf(oLoaded, oLoaded.GetDiagram(oBalance.ID)));
+			}
+			finally
+			{
+				File.Delete(sSav);
+			}
+		}
+
 		[Fact]
 		public void CallConnectEditorBuildsWithItsConstantNotifyTime()
 		{

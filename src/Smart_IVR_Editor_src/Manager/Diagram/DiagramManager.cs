@@ -189,6 +189,20 @@ namespace IVR_Editor.Manager.Diagram
 					AddVariable( oVarInfo );
 				}
 			}
+			else if ( oDiagram.Type == DiagramType.Radius )
+			{
+				RadiusDiagram oRadiusDiagram = oDiagram as RadiusDiagram;
+				System.Collections.ArrayList	oResultValueInfoList = oRadiusDiagram.APIInfo.ResultValueList;
+				VariableInfo					oVarInfo	= null;
+
+				for ( int i=0; i<oResultValueInfoList.Count; i++ )
+				{
+					oVarInfo = new VariableInfo( VariableManager.GetResultVariableName( oRadiusDiagram.APIInfo.ObjectName, oRadiusDiagram.ID, i ),
+								((APIResult)oResultValueInfoList[i]).ResultType, oRadiusDiagram.ID, oRadiusDiagram.DisplayName );
+					oVarInfo.SupportName = ((APIResult)oResultValueInfoList[i]).Name;
+					AddVariable( oVarInfo );
+				}
+			}
 
 			m_oDiagramTable.Add( oDiagram.ID, oDiagram );
 

@@ -726,7 +726,11 @@ namespace XPTable.Models
 
 		private void m_oGrid_Scroll(object sender, ScrollEventArgs e)
 		{
-			HideComboBox(false);
+			// the mouse wheel over an open drop-down list reaches the grid too: the list keeps its cell
+			if(!m_oComboBox.DroppedDown)
+			{
+				HideComboBox(false);
+			}
 		}
 
 		#endregion

@@ -429,11 +429,9 @@ namespace IVR_Editor.Tests
 			BaseDiagram oFail			= AddDiagram(m_oManager, DiagramType.Disconnect, 300);
 			Link(oStart, oGetNum);
 			Link(oGetNum, oRadius);
-			RadiusPropEditor oEditor	= new RadiusPropEditor(oRadius);
-			oEditor.Show();
+			RadiusPropEditor oEditor	= OpenRadiusEditor(oRadius, 2);
 			try
 			{
-				((System.Windows.Forms.ComboBox)Control(oEditor, "m_cbSystemAPIList")).SelectedIndex	= 2;
 				SetTarget(oEditor, "m_oParamTableModel", "Default language", "English");
 				SetTarget(oEditor, "m_oParamTableModel", "Card Number", oGetNum.DisplayName + "(Input)");
 				SetTarget(oEditor, "m_oBranchTableModel", "OK", oOk.DisplayName);

@@ -109,9 +109,12 @@ namespace IVR_Editor.Form
 			for(int i = 0; i < info.ResultEventList.Count; i++)
 			{
 				oTargetDiagram = m_oDiagramManager.GetDiagram(((APIResultEvent)info.ResultEventList[i]).ResultDiagramId);
-				if(oTargetDiagram != null && m_oBranchTableModel.Rows[i] != null)
+				for(int j = 0; j < m_oBranchTableModel.Rows.Count; j++)
 				{
-					m_oBranchTableModel.Rows[i].Cells[1].Text = oTargetDiagram.DisplayName;
+					if(oTargetDiagram != null && ((string)m_oBranchTableModel.Rows[j].Tag).CompareTo(((APIResultEvent)info.ResultEventList[i]).Name) == 0)
+					{
+						m_oBranchTableModel.Rows[j].Cells[1].Text = oTargetDiagram.DisplayName;
+					}
 				}
 			}
 		}

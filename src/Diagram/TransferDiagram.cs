@@ -137,7 +137,7 @@ namespace IVR_Editor.Manager.Diagram
 				{
 					_attr.Value = m_sStaticDest;
 				}
-				else
+				else if( m_oAPIParam.Variable != null )
 				{
 					_attr.Value = m_oAPIParam.Variable.Name;
 				}

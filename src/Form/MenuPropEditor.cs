@@ -614,7 +614,7 @@ namespace IVR_Editor.Form
 
 			if( oOpenFile.ShowDialog(this) == DialogResult.OK )
 			{
-				if( System.IO.Path.GetFileName(oOpenFile.FileName).IndexOf(' ') > 0 )
+				if( System.IO.Path.GetFileName(oOpenFile.FileName).IndexOf(' ') >= 0 )
 				{
 					MessageBox.Show(this, "Audio file name must not contains space characters", "Invalid Audio File Name", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
@@ -624,6 +624,7 @@ namespace IVR_Editor.Form
 					m_sOriginalPromptPath		= oOpenFile.FileName;
 				}
 			}
+			oOpenFile.Dispose();
 		}
 
 		private void m_tbPromptFilePath_TextChanged(object sender, System.EventArgs e)
@@ -663,6 +664,7 @@ namespace IVR_Editor.Form
 			{
 				VoicePlayFrm	oPlayFrm	= new VoicePlayFrm(strAudioPath);
 				oPlayFrm.ShowDialog(this);
+				oPlayFrm.Dispose();
 			}
 			else
 			{

@@ -64,6 +64,24 @@ namespace IVR_Editor.Tests
 		public static void Yes(System.Windows.Forms.Form oDialog)	{ oDialog.DialogResult = DialogResult.Yes; }
 		public static void No(System.Windows.Forms.Form oDialog)		{ oDialog.DialogResult = DialogResult.No; }
 		public static void Cancel(System.Windows.Forms.Form oDialog)	{ oDialog.DialogResult = DialogResult.Cancel; }
+		public static void Ignore(System.Windows.Forms.Form oDialog)	{ }
+
+		/// <summary>
+		/// (Mono 의) OpenFileDialog: 파일 이름 칸에 sFileNames 를 넣고 Open
+		/// </summary>
+		public static void ChooseFiles(System.Windows.Forms.Form oDialog, string sFileNames)
+		{
+			foreach ( Control oControl in oDialog.Controls )
+			{
+				if ( oControl is ComboBox && ((ComboBox)oControl).DropDownStyle == ComboBoxStyle.DropDown )
+					oControl.Text	= sFileNames;
+			}
+			foreach ( Control oControl in oDialog.Controls )
+			{
+				if ( oControl is Button && oControl.Text == "Open" )
+					((Button)oControl).PerformClick();
+			}
+		}
 		#endregion
 
 		/// <summary>

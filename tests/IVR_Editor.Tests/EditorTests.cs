@@ -25,6 +25,7 @@ namespace IVR_Editor.Tests
 		private BaseDiagram			m_oTarget		= null;
 		private string				m_sIni			= Application.StartupPath + "\\ivr.ini";
 		private bool				m_bIniExisted	= false;
+		private string				m_sWave			= "";
 
 		public EditorTests()
 		{
@@ -122,6 +123,34 @@ namespace IVR_Editor.Tests
 				DialogAnswerer.Click(oMain, "m_miNewProject");
 			}
 			return oMain;
+		}
+
+		/// <summary>
+		/// 편집기의 파일 선택 단추로 m_sWave 를 고른다 (새 DialogAnswerer 는 먼저 편집기 자신을 본다).
+		/// </summary>
+		private void ChooseWave(System.Windows.Forms.Form oDialog)
+		{
+			using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(DialogAnswerer.Ignore), new DialogAnswerer.Answer(ChooseWaveFile)) )
+			{
+				DialogAnswerer.Click(oDialog, "m_btnSelectFile");
+			}
+		}
+
+		private void ChooseWaveFile(System.Windows.Forms.Form oDialog)
+		{
+			DialogAnswerer.ChooseFiles(oDialog, m_sWave);
+		}
+
+		private void ChooseWaveAndCancel(System.Windows.Forms.Form oDialog)
+		{
+			ChooseWave(oDialog);
+			DialogAnswerer.Click(oDialog, "m_btnCancel");
+		}
+
+		private void ChooseWaveAndOk(System.Windows.Forms.Form oDialog)
+		{
+			ChooseWave(oDialog);
+			DialogAnswerer.Click(oDialog, "m_btnOk");
 		}
 
 		private string NewWaveFile(string sName)
@@ -251,6 +280,15 @@ namespace IVR_Editor.Tests
 					.Invoke(oDropDown, new object[] { EventArgs.Empty });
 				oDropDown.DroppedDown		= false;
 				((NumericUpDown)Control(oEditor, "m_numUpInputDigit")).Value	= 6;
+				// a prompt file chosen is the diagram's only when Ok is pressed
+				m_sWave						= NewWaveFile("hello.wav");
+				using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(ChooseWaveFile)) )
+				{
+					DialogAnswerer.Click(oEditor, "m_btnSelectFile");
+				}
+				Directory.Delete(Path.GetDirectoryName(m_sWave), true);
+				Assert.Equal("", oGetNum.OriginalPromptPath);
+				DialogAnswerer.Click(oEditor, "m_cmiReset");
 				DialogAnswerer.Click(oEditor, "m_btnOk");
 
 				Assert.Equal(oEnd.ID, oGetNum.OKDiagramId);
@@ -258,6 +296,13 @@ namespace IVR_Editor.Tests
 				XmlDocument oXml			= m_oManager.BuildVxml(false);
 				Assert.Equal("digit?length=6", Find(oXml, oGetNum, "//*[local-name()='field']").Attributes["type"].Value);
 				Assert.NotNull(Find(oXml, oGetNum, "//*[local-name()='filled']//*[@next='#" + oEnd.FullName + "']"));
+
+				// the Ok target is deleted: the project is still saved, the link left undefined
+				m_oCanvas.SelectShape(oEnd);
+				m_oCanvas.OnDelete(this, EventArgs.Empty);
+				m_oManager.RemoveDiagram(oEnd);
+				oXml						= m_oManager.BuildVxml(false);
+				Assert.NotNull(Find(oXml, oGetNum, "//*[local-name()='filled']//*[@next='#NotDefined_-1']"));
 			}
 			finally
 			{
@@ -379,6 +424,34 @@ namespace IVR_Editor.Tests
 				XmlNode oPrompt				= Find(oXml, oPlay, "/*[local-name()='prompt']");
 				Assert.Equal("false", oPrompt.Attributes["bargein"].Value);
 				Assert.Equal(sVariable, oPrompt.FirstChild.Attributes["expr"].Value);
+
+				// a file item: a file chosen and then cancelled is not kept;
+				// a failed update of the project's copy (its voice folder is gone) keeps the whole play list
+				m_sWave						= NewWaveFile("hello.wav");
+				Assert.True(oProject.AddAudioFileToProject(m_sWave));
+				Directory.Delete(oProject.VoiceDirPath, true);
+				oPlay.PlayList.Add(new PlayInfo(PlayInfo.PlayType.File));
+				oEditor.Dispose();
+				oEditor						= new PlayPropEditor(oMain, oPlay, oProject);
+				oEditor.Show();
+				oList						= (ListView)Control(oEditor, "m_lvPlayList");
+				oList.Items[1].Selected		= true;
+				using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(ChooseWaveAndCancel)) )
+				{
+					DialogAnswerer.Call(oEditor, "m_lvPlayList_DoubleClick", oList, EventArgs.Empty);
+				}
+				Assert.Equal("", ((PlayInfo)oList.Items[1].Tag).OriginalSourcePath);
+				using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(ChooseWaveAndOk)) )
+				{
+					DialogAnswerer.Call(oEditor, "m_lvPlayList_DoubleClick", oList, EventArgs.Empty);
+				}
+				using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(DialogAnswerer.Yes), new DialogAnswerer.Answer(DialogAnswerer.Ok)) )
+				{
+					DialogAnswerer.Click(oEditor, "m_btnOk");
+					Assert.StartsWith("Error: ", (string)oAnswerer.Texts[1]);
+				}
+				Assert.Equal(2, oPlay.PlayList.Count);
+				Assert.Equal("hello", ((PlayInfo)oPlay.PlayList[1]).Source);
 			}
 			finally
 			{
@@ -386,6 +459,8 @@ namespace IVR_Editor.Tests
 					oEditor.Dispose();
 				oMain.Dispose();
 				DeleteProject();
+				if ( m_sWave.Length > 0 )
+					Directory.Delete(Path.GetDirectoryName(m_sWave), true);
 			}
 		}
 
@@ -412,6 +487,25 @@ namespace IVR_Editor.Tests
 				Assert.Equal("TRUE", oEnd.CTop.AttachedConnectors[0].Connection.Text);
 				m_oManager.BuildVxml(true);
 				Assert.Equal("", ErrorsOf(m_oManager, oApi));
+				oEditor.Dispose();
+
+				// only the later event has a target: reopened, it stays on its own row
+				oEditor						= new CallAPIPropEditor(oApi);
+				oEditor.Show();
+				SetTarget(oEditor, "m_oBranchTableModel", "TRUE", "None");
+				SetTarget(oEditor, "m_oBranchTableModel", "FALSE", oEnd.DisplayName);
+				DialogAnswerer.Click(oEditor, "m_btnOk");
+				oEditor.Dispose();
+				oEditor						= new CallAPIPropEditor(oApi);
+				oEditor.Show();
+				Assert.Equal("None;" + oEnd.DisplayName + ";", Targets(oEditor, "m_oBranchTableModel"));
+
+				// deleting the diagram removes its result variables
+				m_oCanvas.SelectShape(oApi);
+				m_oCanvas.OnDelete(this, EventArgs.Empty);
+				m_oManager.RemoveDiagram(oApi);
+				foreach ( VariableInfo oVariable in m_oManager.Variables )
+					Assert.NotEqual(oApi.ID, oVariable.OwnerDiagramId);
 			}
 			finally
 			{
@@ -553,6 +647,18 @@ namespace IVR_Editor.Tests
 				oCalled.SelectedIndex		= 1;
 				Assert.Equal(VariableManager.GetInputVariableName(oGetNum.ID), ((ComboBoxItem)oCalled.SelectedItem).Name);
 				SetTarget(oEditor, "m_oBranchTableModel", "Normal disconnect", oEnd.DisplayName);
+
+				// user notify sounds 1 and 3 with 2 left empty are refused
+				((RadioButton)Control(oEditor, "m_rbUserNotifySound")).Checked	= true;
+				TableModel oSounds			= (TableModel)Control(oEditor, "m_oNotifyTableModel");
+				oSounds.Rows[0].Cells[1].Text	= "hello";
+				oSounds.Rows[2].Cells[1].Text	= "bye";
+				using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(DialogAnswerer.Ok)) )
+				{
+					DialogAnswerer.Click(oEditor, "m_btnOk");
+					Assert.Equal("Warning: Notify sound user specified must be set in order", oAnswerer.Texts[0]);
+				}
+				((RadioButton)Control(oEditor, "m_rbDefaultNotifySound")).Checked	= true;
 				DialogAnswerer.Click(oEditor, "m_btnOk");
 
 				Assert.Equal("Normal disconnect", oEnd.CTop.AttachedConnectors[0].Connection.Text);

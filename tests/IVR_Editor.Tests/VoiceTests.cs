@@ -113,16 +113,7 @@ namespace IVR_Editor.Tests
 		/// </summary>
 		private void ChooseFiles(System.Windows.Forms.Form oDialog)
 		{
-			foreach ( Control oControl in oDialog.Controls )
-			{
-				if ( oControl is ComboBox && ((ComboBox)oControl).DropDownStyle == ComboBoxStyle.DropDown )
-					oControl.Text	= m_sFileNames;
-			}
-			foreach ( Control oControl in oDialog.Controls )
-			{
-				if ( oControl is Button && oControl.Text == "Open" )
-					((Button)oControl).PerformClick();
-			}
+			DialogAnswerer.ChooseFiles(oDialog, m_sFileNames);
 		}
 
 		/// <summary>
@@ -132,7 +123,7 @@ namespace IVR_Editor.Tests
 		/// </summary>
 		private void SelectSourcesAndOk(System.Windows.Forms.Form oDialog)
 		{
-			using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(Ignore), new DialogAnswerer.Answer(ChooseFiles)) )
+			using ( DialogAnswerer oAnswerer = new DialogAnswerer(new DialogAnswerer.Answer(DialogAnswerer.Ignore), new DialogAnswerer.Answer(ChooseFiles)) )
 			{
 				DialogAnswerer.Click(oDialog, "m_btnSourceFileSelect");
 			}
@@ -151,10 +142,6 @@ namespace IVR_Editor.Tests
 				Thread.Sleep(10);
 			}
 			oDialog.Close();
-		}
-
-		private static void Ignore(System.Windows.Forms.Form oDialog)
-		{
 		}
 
 		private void ReadProperties(System.Windows.Forms.Form oDialog)

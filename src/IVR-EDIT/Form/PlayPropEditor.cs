@@ -305,7 +305,14 @@ namespace IVR_Editor.Form
 								if(MessageBox.Show(this, "Project already contains audio file user specified, Do you want to update audio file?",
 									"Error", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 								{
-									File.Copy(oPlayInfo.OriginalSourcePath, m_oProjectManager.VoiceDirPath + "\\" + Path.GetFileName(oPlayInfo.OriginalSourcePath), true);
+									try
+									{
+										File.Copy(oPlayInfo.OriginalSourcePath, m_oProjectManager.VoiceDirPath + "\\" + Path.GetFileName(oPlayInfo.OriginalSourcePath), true);
+									}
+									catch(Exception ex)
+									{
+										MessageBox.Show(this, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+									}
 								}
 							}
 							else
@@ -329,6 +336,10 @@ namespace IVR_Editor.Form
 			if(m_lvPlayList.SelectedItems.Count > 0)
 			{
 				m_lvPlayList.SelectedItems[0].Remove();
+				for(int count = 0; count < m_lvPlayList.Items.Count; count ++)
+				{
+					m_lvPlayList.Items[count].Text = ((int)(count + 1)).ToString();
+				}
 			}
 		}
 

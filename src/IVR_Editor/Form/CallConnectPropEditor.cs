@@ -843,7 +843,7 @@ namespace IVR_Editor.Form
 
 				for ( int i = 0 ; i < m_oNotifyTableModel.Rows.Count ; i++ )
 				{
-					if ( i != 0 && !bFoundEmptyCell )
+					if ( i != 0 && (!bFoundEmptyCell || (m_oNotifyTableModel.Rows[i].Cells[1].Text.Length > 0 && m_oNotifyTableModel.Rows[i - 1].Cells[1].Text.Length == 0)) )
 					{
 						MessageBox.Show(this, "Notify sound user specified must be set in order", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);					
 						return false;
@@ -925,6 +925,7 @@ namespace IVR_Editor.Form
 
 				row.Cells[1].Text			= playInfo.Source;
 			}
+			oOpen.Dispose();
 		}
 
 		/// <summary>

@@ -55,6 +55,7 @@ namespace IVR_Editor.Form
 		private DiagramManager			m_oDiagramManager		= null;
 		private ProjectManager			m_oProjectManager		= null;
 		private ArrayList				m_oDiagramList			= null;
+		private string					m_sOriginalPromptPath	= "";
 
 		private System.ComponentModel.Container components = null;
 		#endregion
@@ -820,20 +821,20 @@ namespace IVR_Editor.Form
 						}
 					}
 
-					if( m_oGetNumDiagram.OriginalPromptPath.Length > 0 )
+					if( m_sOriginalPromptPath.Length > 0 )
 					{
-						if( !m_oProjectManager.AddAudioFileToProject(m_oGetNumDiagram.OriginalPromptPath) )
+						if( !m_oProjectManager.AddAudioFileToProject(m_sOriginalPromptPath) )
 						{
 							if( MessageBox.Show(this, "Project already contains audio file user specified, Do you want to update audio file?", "Update Audio File", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes )
 							{
-								System.IO.File.Copy(m_oGetNumDiagram.OriginalPromptPath, m_oProjectManager.VoiceDirPath+"\\"+System.IO.Path.GetFileName(m_oGetNumDiagram.OriginalPromptPath), true);
+								System.IO.File.Copy(m_sOriginalPromptPath, m_oProjectManager.VoiceDirPath+"\\"+System.IO.Path.GetFileName(m_sOriginalPromptPath), true);
 							}
 						}
 						else
 						{
-							m_oFrame.AddVoiceNodeToProjectView(m_oGetNumDiagram.OriginalPromptPath);
+							m_oFrame.AddVoiceNodeToProjectView(m_sOriginalPromptPath);
 						}
-						m_oGetNumDiagram.OriginalPromptPath = "";
+						m_sOriginalPromptPath = "";
 					}
 					(m_oGetNumDiagram.Site).Refresh();
 					this.Close();
@@ -853,14 +854,14 @@ namespace IVR_Editor.Form
 
 			if( oOpenFile.ShowDialog(this) == DialogResult.OK )
 			{
-				if( System.IO.Path.GetFileName(oOpenFile.FileName).IndexOf(' ') > 0 )
+				if( System.IO.Path.GetFileName(oOpenFile.FileName).IndexOf(' ') >= 0 )
 				{
 					MessageBox.Show(this, "Audio file name must not contains space characters", "Invalid Audio File Name", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				}
 				else
 				{
 					m_tbPromptFilePath.Text			= oOpenFile.FileName;
-					m_oGetNumDiagram.OriginalPromptPath		= oOpenFile.FileName;
+					m_sOriginalPromptPath			= oOpenFile.FileName;
 				}
 			}
 		}
@@ -897,9 +898,9 @@ namespace IVR_Editor.Form
 		{
 			string				strAudioPath	= "";
 
-			if( m_oGetNumDiagram.OriginalPromptPath.Length > 0 )
+			if( m_sOriginalPromptPath.Length > 0 )
 			{
-				strAudioPath = m_oGetNumDiagram.OriginalPromptPath;
+				strAudioPath = m_sOriginalPromptPath;
 			}
 			else
 			{
@@ -918,6 +919,7 @@ namespace IVR_Editor.Form
 			{
 				VoicePlayFrm	oPlayFrm	= new VoicePlayFrm(strAudioPath);
 				oPlayFrm.ShowDialog(this);
+				oPlayFrm.Dispose();
 			}
 			else
 			{
@@ -954,6 +956,7 @@ namespace IVR_Editor.Form
 		private void m_cmiReset_Click(object sender, System.EventArgs e)
 		{
 			m_tbPromptFilePath.Text = string.Empty;
+			m_sOriginalPromptPath	= "";
 		}
 		#endregion
 	}

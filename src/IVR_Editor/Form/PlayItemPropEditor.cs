@@ -30,6 +30,7 @@ namespace IVR_Editor.Form
 
         private ListViewItem m_oPlayItem = null;
         private PlayInfo m_oPlayInfo = null;
+        private string m_sOriginalSourcePath = "";
 
 		/// <summary>
 		/// Required designer variable.
@@ -51,6 +52,7 @@ namespace IVR_Editor.Form
 			InitializeComponent();
 
             m_tbFilePath.Text = m_oPlayInfo.Source;
+            m_sOriginalSourcePath = m_oPlayInfo.OriginalSourcePath;
 
             m_ckBargeIn.Checked = m_oPlayInfo.BargeIn;
 
@@ -205,7 +207,7 @@ namespace IVR_Editor.Form
             {
                 String sSelectedPath = oDlg.FileName;
                 String fileName = Path.GetFileName(sSelectedPath);
-                if (fileName.IndexOf(' ') > 0)
+                if (fileName.IndexOf(' ') >= 0)
                 {
                     MessageBox.Show(this, "Audio file name must not contains space characters", "Invalid Audio File Name", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
@@ -213,13 +215,14 @@ namespace IVR_Editor.Form
 
 
                 m_tbFilePath.Text = oDlg.FileName;
-                m_oPlayInfo.OriginalSourcePath = oDlg.FileName;
+                m_sOriginalSourcePath = oDlg.FileName;
             }
         }
 
 		private void m_btnOk_Click(object sender, System.EventArgs e)
 		{
             m_oPlayInfo.Type = PlayInfo.PlayType.File;            
+            m_oPlayInfo.OriginalSourcePath = m_sOriginalSourcePath;
 
             m_oPlayInfo.Source = Path.GetFileNameWithoutExtension(m_tbFilePath.Text);
             m_oPlayInfo.BargeIn = m_ckBargeIn.Checked;
@@ -252,9 +255,9 @@ namespace IVR_Editor.Form
             string sVoiceFilePath = "";
 
             // display dialog to play file
-            if (oPlayInfo.OriginalSourcePath.Length > 0)
+            if (m_sOriginalSourcePath.Length > 0)
             {
-                sVoiceFilePath = oPlayInfo.OriginalSourcePath;
+                sVoiceFilePath = m_sOriginalSourcePath;
             }
             else
             {
@@ -273,6 +276,7 @@ namespace IVR_Editor.Form
             {
                 VoicePlayFrm oVoicePlayFrm = new VoicePlayFrm(sVoiceFilePath);
                 oVoicePlayFrm.ShowDialog(this);
+                oVoicePlayFrm.Dispose();
             }
             else
             {

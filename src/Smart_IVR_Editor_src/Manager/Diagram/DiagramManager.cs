@@ -214,7 +214,7 @@ namespace IVR_Editor.Manager.Diagram
 
 		public void RemoveDiagram( BaseDiagram oDiagram )
 		{
-			if ( oDiagram.Type == DiagramType.GetNumber || oDiagram.Type == DiagramType.Radius )
+			if ( oDiagram.Type == DiagramType.GetNumber || oDiagram.Type == DiagramType.Radius || oDiagram.Type == DiagramType.Processing )
 			{
 				m_oVariableMangager.RemoveVariable( oDiagram.ID );
 			}

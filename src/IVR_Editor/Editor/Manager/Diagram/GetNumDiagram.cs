@@ -405,7 +405,7 @@ namespace IVR_Editor.Manager.Diagram
 					oXmlGotoItem			= oXmlDoc.CreateElement("goto");
 					oXmlGotoItem.InnerText	= "";
 					oXmlFilledItem.AppendChild( oXmlGotoItem );
-					if( m_nOkDiagramId != -1 )
+					if( m_oDiagramManager.GetDiagram(m_nOkDiagramId) != null )
 					{
 						oXmlAttribute		= oXmlDoc.CreateAttribute("next");
 						oXmlAttribute.Value	= "#" + m_oDiagramManager.GetDiagram(m_nOkDiagramId).FullName;
@@ -425,7 +425,7 @@ namespace IVR_Editor.Manager.Diagram
 					//--------------------------------------
 					sNextFormName			= "";
 					// 해당 이벤트와 연결된 다음 다이얼로그의 이름
-					if( m_nOkDiagramId != -1 )
+					if( m_oDiagramManager.GetDiagram(m_nOkDiagramId) != null )
 					{
 						oXmlFilledItem		= oXmlDoc.CreateElement("goto");
 						oXmlFilledItem.InnerText	= "";

@@ -32,6 +32,8 @@ namespace IVR_Editor.Form
 
 		public delegate void ShowProgressDelegate( int nTotalFileCount, int nCurrFileCount);
 		public delegate void ShowStatusDelegate( string sStatus );
+		public delegate DialogResult ShowMessageDelegate( string sText, string sCaption, MessageBoxButtons enButtons, MessageBoxIcon enIcon );
+		public delegate DialogResult ShowDialogDelegate( System.Windows.Forms.Form oDialog );
 		
 		// 참조변수
 		private MainForm m_oframe;
@@ -41,6 +43,7 @@ namespace IVR_Editor.Form
 		// 스레드
 		//
 		private Thread m_oTransferThread = null;
+		private string m_sDownloadPath = "";	// 스레드가 쓰는 다운로드 경로 (m_tbDownloadPath)
 
 		// 상태변수
 		private bool apply = false;
@@ -441,6 +444,7 @@ namespace IVR_Editor.Form
 						this.m_btnCancel.Enabled = false;
 
 						this.m_lbStatus.Text = "Download :";
+						this.m_sDownloadPath = this.m_tbDownloadPath.Text;
 
 						//
 						//스레드 시작
@@ -457,6 +461,7 @@ namespace IVR_Editor.Form
 					this.m_btnOk.Enabled = false;
 					this.m_btnCancel.Enabled = false;
 					this.m_lbStatus.Text = "Delete :";
+					this.m_sDownloadPath = this.m_tbDownloadPath.Text;
 
 					//
 					//스레드 시작
@@ -587,7 +592,7 @@ namespace IVR_Editor.Form
 					// 로컬 프로젝트가 프로젝트 리스트에 존재
 					if(m_oProjectManager.IsContainProjectList(xmlDoc) == true)
 					{
-						DialogResult result = MessageBox.Show(this, "Same project name already exist in server, Do you want to update project?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+						DialogResult result = ShowMessage("Same project name already exist in server, Do you want to update project?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 						if(result == DialogResult.OK)
 						{
 							//-------------------------------------------------------------------------
@@ -621,8 +626,9 @@ namespace IVR_Editor.Form
 								{
 									// 변경된 파일없음.
 									ShowStatus("Same project");
-									MessageBox.Show(this, "Changes to project properties does not exist", "No changes", MessageBoxButtons.OK, MessageBoxIcon.Information);
-									Close();
+									ShowMessage("Changes to project properties does not exist", "No changes", MessageBoxButtons.OK, MessageBoxIcon.Information);
+									CloseForm();
+									bCancel = true;
 								}
 								else
 								{
@@ -635,7 +641,7 @@ namespace IVR_Editor.Form
 									updateFileList.Add(projectFile);
 
 									UpdateForm updateForm = new UpdateForm(updateFileList);
-									if(updateForm.ShowDialog(this) == DialogResult.OK)
+									if(ShowDialogOf(updateForm) == DialogResult.OK)
 									{
 										int totalFileCount = updateForm.AddFiles.Count + updateForm.ModifyFiles.Count + updateForm.DeleteFiles.Count;
 										int currFileCount = 0;
@@ -686,11 +692,15 @@ namespace IVR_Editor.Form
 							else
 							{
 								// 원격의 프로젝트 디렉토리 없음
-								DialogResult dlgResult = MessageBox.Show(this, "Project directory does not exist in server, Do you want to delete this project in project list?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+								DialogResult dlgResult = ShowMessage("Project directory does not exist in server, Do you want to delete this project in project list?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 								if(dlgResult == DialogResult.OK)
 								{
 									// 프로젝트 리스트 파일에서 해당 프로젝트를 제거(후에 프로젝트 리스트 파일 갱신함)
 									m_oProjectManager.RemoveProjectToProjectList(xmlDoc);
+									bCancel = true;
+								}
+								else
+								{
 									bCancel = true;
 								}
 							}
@@ -745,11 +755,11 @@ namespace IVR_Editor.Form
                         CSocketMgr oSocketMgr = new CSocketMgr(m_oProjectManager.TransferIP, m_oProjectManager.TransferPort, m_oProjectManager.UseHttpAuth, m_oProjectManager.HttpId, m_oProjectManager.HttpPass);
                         oSocketMgr.SendHttpCli("/configure/call-manager/interpreter/reload/" + m_oProjectManager.ProjectDirName);
 
-                        MessageBox.Show(this, "Project upload is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        ShowMessage("Project upload is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(this, "Project reload is failed, " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        ShowMessage("Project reload is failed, " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
 				}
 			}
@@ -761,7 +771,7 @@ namespace IVR_Editor.Form
 			catch(Exception ex)
 			{
 				Debug.WriteLine(ex.StackTrace);
-				MessageBox.Show(this, "Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowMessage("Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
@@ -769,7 +779,7 @@ namespace IVR_Editor.Form
 				{
 					ftp.Close();
 				}
-				Close();
+				CloseForm();
 			}
 		}	
 
@@ -824,7 +834,7 @@ namespace IVR_Editor.Form
 				//프로젝트 리스트 파일이 존재, 다운로드 대화상자 제공
 				if(isExistProjectList == false)
 				{
-					MessageBox.Show(this, "Project does not exist in server", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					ShowMessage("Project does not exist in server", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					bCancel = true;
 				}
 				else
@@ -837,22 +847,22 @@ namespace IVR_Editor.Form
 					if(projList.Count == 0)
 					{
 						//프로젝트가 하나도 없는 상태라면 메시지 출력
-						MessageBox.Show(this, "No project is Existed in server", "No Project", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						ShowMessage("No project is Existed in server", "No Project", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
 					}
 					else
 					{
 						// 프로젝트 선택대화창 띄움, 다운로드 시작
 						ProjectListFrm projectListFrm = new ProjectListFrm(projList);
-						if(projectListFrm.ShowDialog(this) == DialogResult.OK)
+						if(ShowDialogOf(projectListFrm) == DialogResult.OK)
 						{
 							ProjectInfo selectedProject = projectListFrm.SelectedProject;
-							if(!IsInsideFolder(this.m_tbDownloadPath.Text, selectedProject.ServiceId))
+							if(!IsInsideFolder(m_sDownloadPath, selectedProject.ServiceId))
 							{
 								throw new Exception("Invalid project name [" + selectedProject.ServiceId + "]");
 							}
 							openPath = "/hd/scenario/"+ selectedProject.ServiceId;	//원격 디렉토리
-							localPath = this.m_tbDownloadPath.Text + "\\" + selectedProject.ServiceId;		//로컬 디렉토리
+							localPath = m_sDownloadPath + "\\" + selectedProject.ServiceId;		//로컬 디렉토리
 
 							cmd = "CWD " + openPath;
 							res = ftp.SendCmd(cmd, String.Empty);
@@ -892,7 +902,7 @@ namespace IVR_Editor.Form
 							else
 							{
 								// 원격의 프로젝트 디렉토리 없음
-								DialogResult result = MessageBox.Show("Project directory does not exist in server, Do you want to delete this project in project list?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+								DialogResult result = ShowMessage("Project directory does not exist in server, Do you want to delete this project in project list?", "Confirm", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 								if(result == DialogResult.OK)
 								{
 									// 프로젝트 리스트 파일에서 해당 프로젝트를 제거(후에 프로젝트 리스트 파일 갱신함)
@@ -910,7 +920,7 @@ namespace IVR_Editor.Form
 							}
 							if(bCancel == false)
 							{
-								MessageBox.Show(this, "Project download is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
+								ShowMessage("Project download is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
 							}
 						}
 					}
@@ -919,7 +929,7 @@ namespace IVR_Editor.Form
 			catch(Exception ex)
 			{
 				Debug.WriteLine(ex.StackTrace);
-				MessageBox.Show(this, "Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowMessage("Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
@@ -927,7 +937,7 @@ namespace IVR_Editor.Form
 				{
 					ftp.Disconnect(true);
 				}
-				Close();
+				CloseForm();
 			}
 		}
 
@@ -983,7 +993,7 @@ namespace IVR_Editor.Form
 				//프로젝트 리스트 파일이 존재, 삭제 대화상자 제공
 				if(isExistProjectList == false)
 				{
-					MessageBox.Show(this, "No project is existed in server", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					ShowMessage("No project is existed in server", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Information);
 					bCancel = true;
 				}
 				else
@@ -996,7 +1006,7 @@ namespace IVR_Editor.Form
 					if(projList.Count == 0)
 					{
 						//프로젝트가 하나도 없는 상태라면 메시지 출력
-						MessageBox.Show(this, "No project is existed in server", "No Project", MessageBoxButtons.OK, MessageBoxIcon.Information);
+						ShowMessage("No project is existed in server", "No Project", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
 					}
 					else
@@ -1004,9 +1014,9 @@ namespace IVR_Editor.Form
 						// 프로젝트 선택대화창 띄움, 삭제 시작
 						ProjectListFrm projectListFrm = new ProjectListFrm(projList);
 						projectListFrm.InfoText = "Select project that you want to delete";
-						if(projectListFrm.ShowDialog(this) == DialogResult.OK)
+						if(ShowDialogOf(projectListFrm) == DialogResult.OK)
 						{
-							if(MessageBox.Show(this, "Do you want to delete selected project? ", "Delete Project", MessageBoxButtons.YesNo, MessageBoxIcon.Information) != DialogResult.Yes)
+							if(ShowMessage("Do you want to delete selected project? ", "Delete Project", MessageBoxButtons.YesNo, MessageBoxIcon.Information) != DialogResult.Yes)
 							{
 								return;
 							}
@@ -1015,7 +1025,7 @@ namespace IVR_Editor.Form
 
 							ProjectInfo selectedProject = projectListFrm.SelectedProject;
 							openPath = "/hd/scenario/"+ selectedProject.ServiceId;		//원격 디렉토리
-							localPath = this.m_tbDownloadPath.Text + "\\" + selectedProject.ServiceId;	//로컬 디렉토리
+							localPath = m_sDownloadPath + "\\" + selectedProject.ServiceId;	//로컬 디렉토리
 
 							cmd = "CWD " + openPath;
 							res = ftp.SendCmd(cmd, String.Empty);
@@ -1037,7 +1047,7 @@ namespace IVR_Editor.Form
 							
 							if(bCancel == false)
 							{
-								MessageBox.Show(this, "Project delete is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
+								ShowMessage("Project delete is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Information);
 							}
 						}
 					}
@@ -1046,7 +1056,7 @@ namespace IVR_Editor.Form
 			catch(Exception ex)
 			{
 				Debug.WriteLine(ex.StackTrace);
-				MessageBox.Show(this, "Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowMessage("Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
@@ -1054,7 +1064,7 @@ namespace IVR_Editor.Form
 				{
 					ftp.Disconnect(true);
 				}
-				Close();
+				CloseForm();
 			}
 		}
 
@@ -1423,6 +1433,43 @@ namespace IVR_Editor.Form
 				return;
 			}
 			this.m_lbDetailStatus.Text = sStatus;
+		}
+
+		/// <summary>
+		/// 이 Form의 MessageBox를 UI 스레드에서 띄운다.
+		/// </summary>
+		public DialogResult ShowMessage(string sText, string sCaption, MessageBoxButtons enButtons, MessageBoxIcon enIcon)
+		{
+			if(this.InvokeRequired == true)
+			{
+				return (DialogResult)this.Invoke(new ShowMessageDelegate(ShowMessage), new object[] { sText, sCaption, enButtons, enIcon });
+			}
+			return MessageBox.Show(this, sText, sCaption, enButtons, enIcon);
+		}
+
+		/// <summary>
+		/// 대화상자를 UI 스레드에서 이 Form 위에 띄운다.
+		/// </summary>
+		public DialogResult ShowDialogOf(System.Windows.Forms.Form oDialog)
+		{
+			if(this.InvokeRequired == true)
+			{
+				return (DialogResult)this.Invoke(new ShowDialogDelegate(ShowDialogOf), new object[] { oDialog });
+			}
+			return oDialog.ShowDialog(this);
+		}
+
+		/// <summary>
+		/// 이 Form을 UI 스레드에서 닫는다.
+		/// </summary>
+		public void CloseForm()
+		{
+			if(this.InvokeRequired == true)
+			{
+				this.BeginInvoke(new MethodInvoker(Close));
+				return;
+			}
+			this.Close();
 		}
 		//스레드 delegate 정의 부분 종료
 

@@ -218,7 +218,7 @@ namespace IVR_Editor.Form
 			int		nPos		= 12;
 			while(Encoding.ASCII.GetString(oData, nPos, 4) != "data")
 				nPos			+= 8 + BitConverter.ToInt32(oData, nPos + 4);
-			int		nCount		= oData.Length - nPos - 8;
+			int		nCount		= Math.Min(BitConverter.ToInt32(oData, nPos + 4), oData.Length - nPos - 8);
 
 			using(BinaryWriter oWriter = new BinaryWriter(File.Create(sWavePath)))
 			{	// 8000 Hz mono, as TranscodingProvider converts
@@ -234,7 +234,7 @@ namespace IVR_Editor.Form
 				oWriter.Write((short)16);
 				oWriter.Write(Encoding.ASCII.GetBytes("data"));
 				oWriter.Write(nCount * 2);
-				for(int i = nPos + 8; i < oData.Length; i++)
+				for(int i = nPos + 8; i < nPos + 8 + nCount; i++)
 				{	// G.711: sign bit (set: negative), 3 bit segment, 4 bit step
 					int nValue		= oData[i] ^ (nFormat == 7 ? 0xFF : 0xD5);
 					int nSegment	= (nValue >> 4) & 7;

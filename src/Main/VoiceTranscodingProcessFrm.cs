@@ -48,6 +48,7 @@ namespace IVR_Editor.Form
 			m_enTransType	= enTransType;
 
 			m_oTransThread = new Thread(new ThreadStart(StartBatchTranscoding));			
+			CreateHandle();
 			m_oTransThread.Start();
 		}
 		/// <summary>
@@ -62,6 +63,7 @@ namespace IVR_Editor.Form
 			m_oTranscodingManger = oTranscodingManager;
 
 			m_oTransThread = new Thread(new ThreadStart(BatchTranscoding));
+			CreateHandle();
 			m_oTransThread.Start();
 		}
 		
@@ -214,8 +216,7 @@ namespace IVR_Editor.Form
 			}
 			ShowStatus("Transcoding Succeed!");
 			Thread.Sleep(500);
-			DialogResult = DialogResult.OK;
-			Close();
+			CloseWithOk();
 		}
 		
 		/// <summary>
@@ -272,6 +273,32 @@ namespace IVR_Editor.Form
 		private void m_btnClose_Click(object sender, System.EventArgs e)
 		{
 			Close();
+		}
+
+		/// <summary>
+		/// Close this winform with OK result on the UI thread
+		/// </summary>
+		private void CloseWithOk()
+		{
+			if(this.InvokeRequired)
+			{
+				this.Invoke(new CloseButtonEnableDelegate(CloseWithOk));
+			}
+			else
+			{
+				DialogResult = DialogResult.OK;
+				Close();
+			}
+		}
+
+		/// <summary>
+		/// Stop transcoding when this winform is closed from its title bar
+		/// </summary>
+		protected override void OnClosed(EventArgs e)
+		{
+			if(m_oTransThread.IsAlive)
+				m_oTransThread.Abort();
+			base.OnClosed(e);
 		}
 		#endregion
 	}

@@ -31,6 +31,7 @@ namespace IVR_Editor.Tests
 		private string		m_sUncheckFile	= "";
 		private ArrayList	m_oUpdateList	= new ArrayList();
 		private ArrayList	m_oLanguages	= new ArrayList();
+		private ArrayList	m_oOffUIThread	= new ArrayList();		// UI thread 밖에서 뜬 대화상자
 
 		#region helpers
 		/// <summary>
@@ -89,6 +90,8 @@ namespace IVR_Editor.Tests
 		/// </summary>
 		private void Respond(System.Windows.Forms.Form oDialog)
 		{
+			if ( oDialog.InvokeRequired )
+				m_oOffUIThread.Add(oDialog.Text);
 			oDialog.BeginInvoke(new DialogAnswerer.Answer(Handle), new object[] { oDialog });
 		}
 
@@ -292,6 +295,7 @@ namespace IVR_Editor.Tests
 					Assert.False(Directory.Exists(sServerDir));
 					Assert.DoesNotContain("path=\"" + m_sProjectName + "\"", File.ReadAllText(Path.Combine(FTP_ROOT, "hd/scenario/project.lst")));
 					Assert.Contains("Complete: Project delete is complete!", (string[])oAnswerer.Texts.ToArray(typeof(string)));
+					Assert.Empty(m_oOffUIThread);
 				}
 			}
 			finally
@@ -334,6 +338,7 @@ namespace IVR_Editor.Tests
 					DialogAnswerer.Click(oMain, "m_miUpDownAudioFile");
 					Assert.Equal(File.ReadAllBytes(Path.Combine(sServerDir, "welcome.g729")), File.ReadAllBytes(Path.Combine(m_sDownloadDir, "welcome.g729")));
 					Assert.Contains("Complete: Voice file download is complete!", (string[])oAnswerer.Texts.ToArray(typeof(string)));
+					Assert.Empty(m_oOffUIThread);
 				}
 			}
 			finally

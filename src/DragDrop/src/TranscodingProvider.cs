@@ -651,7 +651,10 @@ namespace IVR_Editor.Manager.Transcoding
 
 				File.Delete(sTempSourceFilePath);
 				File.Delete(UTIL_DIR + "\\" + sTempTargetFile);
-				File.Delete(sEncSourceFile);
+				if(sDestDir.CompareTo(UTIL_DIR) != 0)
+				{
+					File.Delete(sEncSourceFile);
+				}
 			}
 			catch(Exception e)
 			{

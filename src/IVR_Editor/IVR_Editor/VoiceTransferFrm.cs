@@ -40,6 +40,7 @@ namespace IVR_Editor.Form
 		private System.Windows.Forms.StatusBarPanel m_sbpnlIP;
 		private MainForm m_oframe			= null;
 		private Thread	 m_oTransferThread	= null;
+		private string	 m_sDownloadPath	= "";		// 스레드가 쓰는 다운로드 경로 (m_tbDownloadPath)
 		private string	 m_sRemoteDirPath	= "";
 		private ArrayList m_oAudioFileInfoList = null;
 		/// <summary>
@@ -51,6 +52,7 @@ namespace IVR_Editor.Form
 		public delegate void UploadVoiceDelegate(ArrayList oUpdateVoiceInfo);
 		public delegate void ShowProgressDelegate(int nTotalFileCount, int nCurrFileCount);
 		public delegate void ShowStatusDelegate(string sStatus);
+		public delegate DialogResult ShowMessageDelegate(string sText, string sCaption, MessageBoxButtons enButtons, MessageBoxIcon enIcon);
 		#endregion 1. Variable 
 
 		#region Constructor Method
@@ -411,6 +413,7 @@ namespace IVR_Editor.Form
 					this.m_GroupTransferType.Enabled= false;
 					this.m_btnOk.Enabled			= false;
 					this.m_lbStatus.Text			= "Download :";
+					this.m_sDownloadPath			= this.m_tbDownloadPath.Text;
 					
 					this.m_oTransferThread	= new Thread(new ThreadStart(VoiceFileDownload));
 					this.m_oTransferThread.IsBackground = true;
@@ -525,7 +528,7 @@ namespace IVR_Editor.Form
 					nCurrFileCount++;
 					ShowProgress(nTotalFileCount, nCurrFileCount);
 				}
-				MessageBox.Show(this, "Voice file upload is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				ShowMessage("Voice file upload is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			catch(ThreadAbortException ex)
 			{
@@ -534,12 +537,12 @@ namespace IVR_Editor.Form
 			catch(System.Exception ex)
 			{
 				Debug.WriteLine(ex.StackTrace);
-				MessageBox.Show(this, "Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowMessage("Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
 				if( oFtp != null ) oFtp.Close();
-				this.Close();
+				CloseForm();
 			}
 			#endregion function body
 		}
@@ -575,9 +578,9 @@ namespace IVR_Editor.Form
 				}
 				// Download			
 				int nCurrCount = 0;
-				DownloadData(oFtp, this.m_sRemoteDirPath, this.m_tbDownloadPath.Text, nTotalCount, ref nCurrCount);
+				DownloadData(oFtp, this.m_sRemoteDirPath, this.m_sDownloadPath, nTotalCount, ref nCurrCount);
 
-				MessageBox.Show(this, "Voice file download is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				ShowMessage("Voice file download is complete!", "Complete", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 			catch(ThreadAbortException ex)
 			{
@@ -586,12 +589,12 @@ namespace IVR_Editor.Form
 			catch(System.Exception ex)
 			{
 				Debug.WriteLine(ex.StackTrace);
-				MessageBox.Show(this, "Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				ShowMessage("Can't connect to call manager on '" + this.m_oProjectManager.TransferIP + "'\r\n" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{
 				if( oFtp != null ) oFtp.Close();
-				this.Close();
+				CloseForm();
 			}	
 			#endregion function body
 		}
@@ -702,6 +705,33 @@ namespace IVR_Editor.Form
 				m_lbDetailStatus.Text = sStatus;
 			}
 			#endregion function body
+		}
+
+		/// <summary>
+		/// 이 Form의 MessageBox를 UI 스레드에서 띄운다.
+		/// </summary>
+		public DialogResult ShowMessage(string sText, string sCaption, MessageBoxButtons enButtons, MessageBoxIcon enIcon)
+		{
+			if( this.InvokeRequired )
+			{
+				return (DialogResult)this.Invoke(new ShowMessageDelegate(ShowMessage), new object[]{sText, sCaption, enButtons, enIcon});
+			}
+			return MessageBox.Show(this, sText, sCaption, enButtons, enIcon);
+		}
+
+		/// <summary>
+		/// 이 Form을 UI 스레드에서 닫는다.
+		/// </summary>
+		public void CloseForm()
+		{
+			if( this.InvokeRequired )
+			{
+				this.BeginInvoke(new MethodInvoker(Close));
+			}
+			else
+			{
+				this.Close();
+			}
 		}
 		#endregion other method
 

@@ -259,8 +259,14 @@ namespace IVR_Editor.Form
 				XmlDocument	xmlRoot 	= new XmlDocument();
 				XmlTextReader xmlInput  = new XmlTextReader(strVoiceListFile);				
 				xmlInput.XmlResolver	= null;
-				xmlRoot.Load(xmlInput);
-				xmlInput.Close();
+				try
+				{
+					xmlRoot.Load(xmlInput);
+				}
+				finally
+				{
+					xmlInput.Close();
+				}
 				XmlNode voiceData 		= null;
 				XmlNodeList AllVoices	= null;
 				Row row					= null;
@@ -280,7 +286,7 @@ namespace IVR_Editor.Form
 						categoryNode = xmlRoot.SelectSingleNode("//eng");
 						break;
 				}
-				for(int i=0 ; i<categoryNode.ChildNodes.Count ; i++)
+				for(int i=0 ; categoryNode != null && i<categoryNode.ChildNodes.Count ; i++)
 				{					
 					if(categoryNode.ChildNodes[i].Name.CompareTo("attendant") == 0)
 					{

@@ -389,6 +389,7 @@ namespace IVR_Editor.Form
                     m_btnOk.Enabled = true;
 				}
 			}
+			dlg.Dispose();
 		}
 
 		private void m_btnOk_Click(object sender, System.EventArgs e)

@@ -26,7 +26,7 @@ namespace IVR_Editor.Form
 
             m_lvVersion.Text = Constant.APP_VERSION;
             m_lbComHome.Links.Clear();
-            m_lbComHome.Links.Add(0, 14, "www.minetor.com");
+            m_lbComHome.Links.Add(0, 15, "www.minetor.com");
 		}
 
 		/// <summary>
@@ -117,7 +117,7 @@ namespace IVR_Editor.Form
             // 
             // m_lbComHome
             // 
-            this.m_lbComHome.LinkArea = new System.Windows.Forms.LinkArea(0, 14);
+            this.m_lbComHome.LinkArea = new System.Windows.Forms.LinkArea(0, 15);
             this.m_lbComHome.Location = new System.Drawing.Point(144, 80);
             this.m_lbComHome.Name = "m_lbComHome";
             this.m_lbComHome.Size = new System.Drawing.Size(168, 16);

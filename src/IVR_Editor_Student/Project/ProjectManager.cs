@@ -133,7 +133,7 @@ namespace IVR_Editor.Manager.Project
 		/// </summary>
 		public string ProjectFilePath
 		{
-			get{ return m_sProjectPath + "\\" + ".prj"; }
+			get{ return m_sProjectPath + "\\" + this.ProjectDirName + ".prj"; }
 		}
 
 		/// <summary>
@@ -406,7 +406,8 @@ namespace IVR_Editor.Manager.Project
 				}
 
 				// 프로젝트의 기본 틀을 만든다.
-				defaultProjectNode = CreateDefaultProjectNode( m_sProjectName );
+				if( defaultProjectNode == null )
+					defaultProjectNode = CreateDefaultProjectNode( m_sProjectName );
 
 				// 음성 파일을 프로젝트 트리에 추가한다.
 				if( oParamXmlNode.Name.CompareTo( "voice" ) == 0 )
@@ -456,11 +457,16 @@ namespace IVR_Editor.Manager.Project
 			oReader.DtdProcessing = DtdProcessing.Prohibit;
 			oReader.XmlResolver = null;
 
-			// 프로젝트 파일의 구조를 분석합니다.
-			m_oProjectXmlDoc.Load( oReader );
-
-			// 해당 파일을 닫습니다.
-			oReader.Close();
+			try
+			{
+				// 프로젝트 파일의 구조를 분석합니다.
+				m_oProjectXmlDoc.Load( oReader );
+			}
+			finally
+			{
+				// 해당 파일을 닫습니다.
+				oReader.Close();
+			}
 		}
 		
 		/// <summary>
@@ -472,8 +478,14 @@ namespace IVR_Editor.Manager.Project
 			string sProjectFilePath = m_sProjectPath + "\\" + this.ProjectDirName + ".prj";
 			XmlTextWriter oWriter = new XmlTextWriter( sProjectFilePath, Encoding.UTF8 );
 			oWriter.Formatting = Formatting.Indented;
-			m_oProjectXmlDoc.Save( oWriter );
-			oWriter.Close();
+			try
+			{
+				m_oProjectXmlDoc.Save( oWriter );
+			}
+			finally
+			{
+				oWriter.Close();
+			}
 		}
 		
 		/// <summary>
@@ -585,10 +597,15 @@ namespace IVR_Editor.Manager.Project
 				XmlTextReader oReader = new XmlTextReader( sProjectListFielPath );
 				oReader.DtdProcessing = DtdProcessing.Prohibit;
 				oReader.XmlResolver = null;
-				oProjectListXmlDoc.Load( oReader );
-
-				// 해당 파일을 닫습니다.
-				oReader.Close();
+				try
+				{
+					oProjectListXmlDoc.Load( oReader );
+				}
+				finally
+				{
+					// 해당 파일을 닫습니다.
+					oReader.Close();
+				}
 
 				return oProjectListXmlDoc;
 			}
@@ -750,7 +767,7 @@ namespace IVR_Editor.Manager.Project
 			XmlNodeList oNodeList = m_oProjectXmlDoc.SelectNodes("//vfile");
 			foreach ( XmlNode oNode in oNodeList )
 			{
-				if( oNode.Attributes[ "src" ].Value.IndexOf( sVoiceFileName ) >= 0 )
+				if( System.IO.Path.GetFileNameWithoutExtension( oNode.Attributes[ "src" ].Value ).CompareTo( System.IO.Path.GetFileNameWithoutExtension( sVoiceFileName ) ) == 0 )
 					return true;
 			}
 

@@ -118,6 +118,11 @@ namespace IVR_Editor.Comm
 						}
 						if (tempIpAddress[count].Length > 4 )
 							return 0;
+						for (int i = 0; i < tempIpAddress[count].Length; i++)
+						{
+							if (Uri.IsHexDigit(tempIpAddress[count][i]) == false)
+								return 0;
+						}
 						if (iHexSymbolNum > 1 )		// Only exist one hex symbol
 							return 0;
 					}

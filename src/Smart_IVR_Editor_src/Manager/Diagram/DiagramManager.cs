@@ -314,8 +314,14 @@ namespace IVR_Editor.Manager.Diagram
                 XmlTextReader xmlReader = new XmlTextReader(sVxmlFilePath);
                 xmlReader.XmlResolver = null;
 
-                oDocument.Load(xmlReader);
-                xmlReader.Close();
+                try
+                {
+                    oDocument.Load(xmlReader);
+                }
+                finally
+                {
+                    xmlReader.Close();
+                }
 
                 // vxml 노드의 자식노드는 모두 Diagram(다른말로 Element)을 나타낸다
                 XmlNodeList				xmlDiagramNodeList = oDocument.DocumentElement.ChildNodes;

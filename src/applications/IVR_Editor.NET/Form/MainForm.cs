@@ -1155,9 +1155,14 @@ namespace IVR_Editor.Form
 			m_oMainDiagramManager			= null;
 			m_tvProjectView.Nodes.Clear();
 			m_lvErrorList.Items.Clear();
-			for (int i = 0; i < m_pnlEditPanel.Controls.Count; i++)
+			for (int i = m_pnlEditPanel.Controls.Count - 1; i >= 0; i--)
 			{
-				m_pnlEditPanel.Controls.Remove(m_pnlEditPanel.Controls[i]);
+				m_pnlEditPanel.Controls[i].Dispose();
+			}
+			if ( m_oCurrEditGraphControl != null )
+			{
+				m_cmiDiagramLink.Click		-= new EventHandler(m_oCurrEditGraphControl.OnNewConnection);
+				m_cmiDiagramDelete.Click	-= new EventHandler(m_oCurrEditGraphControl.OnDelete);
 			}
 			m_oCurrEditGraphControl = null;
 		}
@@ -2027,7 +2032,8 @@ namespace IVR_Editor.Form
 					foreach ( string sFile in oFiles )
 					{
 						sDestFile	= sDestPrjPath + @"\" + Path.GetFileName(sDestPrjPath) + Path.GetExtension(sFile);
-						File.Copy(sFile, sDestFile , true);
+						if ( !sDestPrjPath.Equals(m_oMainProjectManager.Path) )
+							File.Copy(sFile, sDestFile , true);
 					}
 					
 					// save another dir file
@@ -2044,7 +2050,8 @@ namespace IVR_Editor.Form
 						foreach ( string sFile in oFiles )
 						{
 							sDestFile	= sDestPath + @"\" + Path.GetFileName(sFile);
-							File.Copy(sFile, sDestFile , true);
+							if ( !sDestPrjPath.Equals(m_oMainProjectManager.Path) )
+								File.Copy(sFile, sDestFile , true);
 						}
 					}
 

@@ -282,7 +282,7 @@ namespace IVR_Editor.Form
 		{
 			if(this.InvokeRequired)
 			{
-				this.Invoke(new CloseButtonEnableDelegate(CloseWithOk));
+				this.Invoke(new MethodInvoker(CloseWithOk));
 			}
 			else
 			{

@@ -475,7 +475,7 @@ namespace IVR_Editor.Manager.Project
 		public void SaveProjectFile()
 		{
 			// 프로젝트 폴더가 경로.xml문서로 저장한다.
-			string sProjectFilePath = m_sProjectPath + "\\" + this.ProjectDirName + ".prj";
+			string sProjectFilePath = this.ProjectFilePath;
 			XmlTextWriter oWriter = new XmlTextWriter( sProjectFilePath, Encoding.UTF8 );
 			oWriter.Formatting = Formatting.Indented;
 			try

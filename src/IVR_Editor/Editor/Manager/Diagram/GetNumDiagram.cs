@@ -405,10 +405,11 @@ namespace IVR_Editor.Manager.Diagram
 					oXmlGotoItem			= oXmlDoc.CreateElement("goto");
 					oXmlGotoItem.InnerText	= "";
 					oXmlFilledItem.AppendChild( oXmlGotoItem );
-					if( m_oDiagramManager.GetDiagram(m_nOkDiagramId) != null )
+					oNextFormName			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
+					if( oNextFormName != null )
 					{
 						oXmlAttribute		= oXmlDoc.CreateAttribute("next");
-						oXmlAttribute.Value	= "#" + m_oDiagramManager.GetDiagram(m_nOkDiagramId).FullName;
+						oXmlAttribute.Value	= "#" + oNextFormName.FullName;
 						oXmlGotoItem.Attributes.Append( oXmlAttribute );
 					}
 					else
@@ -425,12 +426,13 @@ namespace IVR_Editor.Manager.Diagram
 					//--------------------------------------
 					sNextFormName			= "";
 					// 해당 이벤트와 연결된 다음 다이얼로그의 이름
-					if( m_oDiagramManager.GetDiagram(m_nOkDiagramId) != null )
+					oNextFormName			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
+					if( oNextFormName != null )
 					{
 						oXmlFilledItem		= oXmlDoc.CreateElement("goto");
 						oXmlFilledItem.InnerText	= "";
 						oXmlAttribute		= oXmlDoc.CreateAttribute("next");
-						oXmlAttribute.Value	= "#" + m_oDiagramManager.GetDiagram(m_nOkDiagramId).FullName;
+						oXmlAttribute.Value	= "#" + oNextFormName.FullName;
 						oXmlFilledItem.Attributes.Append( oXmlAttribute );
 						oXmlFilled.AppendChild( oXmlFilledItem );
 					}

@@ -5,8 +5,6 @@ using System.Xml;
 using System.IO;
 
 using IVR_Editor.Comm;
-using IVR_Editor.Forms.ProjectFrames;
-using IVR_Editor.Forms;
 
 using System.Diagnostics;
 

@@ -79,7 +79,7 @@ namespace IVR_Editor.Form
 			set
 			{ 
 				bmpNormal				= value;
-				this.BackgroundImage	= (Image)bmpNormal; ;
+				this.BackgroundImage	= bmpNormal; ;
 			}
 		}
 
@@ -128,7 +128,7 @@ namespace IVR_Editor.Form
 			}
 			if(bmpHover == null)
 				return;				
-			this.BackgroundImage = (Image)bmpHover;	
+			this.BackgroundImage = bmpHover;	
 		}
 
 		private void BitmapButton_MouseLeave(object sender, System.EventArgs e)
@@ -137,21 +137,21 @@ namespace IVR_Editor.Form
 				labelToolTip.Hide();
 			if(bmpNormal == null)
 				return;				
-			this.BackgroundImage = (Image)bmpNormal;	
+			this.BackgroundImage = bmpNormal;	
 		}
 
 		private void BitmapButton_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{			
 			if(bmpNormal == null)
 				return;				
-			this.BackgroundImage = (Image)bmpNormal;		
+			this.BackgroundImage = bmpNormal;		
 		}
 
 		private void BitmapButton_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{						
 			if(bmpClick == null)
 				return;				
-			this.BackgroundImage = (Image)bmpClick;  
+			this.BackgroundImage = bmpClick;  
 		}
 
 		private void BitmapButton_EnabledChanged(object sender, System.EventArgs e)
@@ -159,12 +159,12 @@ namespace IVR_Editor.Form
 			if(this.Enabled)
 			{				
 				if(bmpNormal == null) return;
-				this.BackgroundImage = (Image)bmpNormal;
+				this.BackgroundImage = bmpNormal;
 			}
 			else
 			{				
 				if(bmpDisable == null) return;
-				this.BackgroundImage = (Image)bmpDisable;
+				this.BackgroundImage = bmpDisable;
 			}	
 		}
 	}

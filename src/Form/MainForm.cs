@@ -1091,7 +1091,7 @@ namespace IVR_Editor.Form
 			m_tvProjectView.ImageList		= m_ProjectImageList;
 			m_tvProjectView.MouseDown		+= new MouseEventHandler(m_tvProjectView_MouseDown);
 				
-			m_oToolBox[1].Control			= (Control)m_tvProjectView;
+			m_oToolBox[1].Control			= m_tvProjectView;
 				
 			((ToolBoxItem)m_oToolBox[1]).Deletable	= false;
 			((ToolBoxItem)m_oToolBox[1]).Renamable	= false;

@@ -239,7 +239,7 @@ namespace IVR_Editor.Form
 		private ListViewItem CreatePlayInfoListItem(PlayInfo oPlayInfo)
 		{
 			string[] itemName		= new String[3];
-			itemName[0]				= ((int)(m_lvPlayList.Items.Count + 1)).ToString();
+			itemName[0]				= (m_lvPlayList.Items.Count + 1).ToString();
 			itemName[1]				= oPlayInfo.Source;
 			itemName[2]				= oPlayInfo.BargeIn.ToString();
 
@@ -338,7 +338,7 @@ namespace IVR_Editor.Form
 				m_lvPlayList.SelectedItems[0].Remove();
 				for(int count = 0; count < m_lvPlayList.Items.Count; count ++)
 				{
-					m_lvPlayList.Items[count].Text = ((int)(count + 1)).ToString();
+					m_lvPlayList.Items[count].Text = (count + 1).ToString();
 				}
 			}
 		}

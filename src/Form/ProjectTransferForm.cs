@@ -1157,7 +1157,7 @@ namespace IVR_Editor.Form
 			}
 			catch(Exception ex)
 			{			
-				Trace.WriteLine(ex.StackTrace.ToString());
+				Trace.WriteLine(ex.StackTrace);
 				throw ex;
 			}
 		}

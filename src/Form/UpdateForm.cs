@@ -393,7 +393,7 @@ namespace IVR_Editor.Form
 			for(int i=0; i<m_oAddTableModel.Rows.Count; i++)
 			{
 				oRowInfo = m_oAddTableModel.Rows[i];
-				if((bool)oRowInfo.Cells[0].Checked == true)
+				if(oRowInfo.Cells[0].Checked == true)
 				{
 					m_oAddFileList.Add(oRowInfo.Tag);
 				}
@@ -402,7 +402,7 @@ namespace IVR_Editor.Form
 			for(int i=0; i<m_oModifyTableModel.Rows.Count; i++)
 			{
 				oRowInfo = m_oModifyTableModel.Rows[i];
-				if((bool)oRowInfo.Cells[0].Checked == true)
+				if(oRowInfo.Cells[0].Checked == true)
 				{
 					m_oModifyFileList.Add(oRowInfo.Tag);
 				}
@@ -411,7 +411,7 @@ namespace IVR_Editor.Form
 			for(int i=0; i<m_oDeleteTableModel.Rows.Count; i++)
 			{
 				oRowInfo = m_oDeleteTableModel.Rows[i];
-				if((bool)oRowInfo.Cells[0].Checked == true)
+				if(oRowInfo.Cells[0].Checked == true)
 				{
 					m_oDeleteFileList.Add(oRowInfo.Tag);
 				}

@@ -656,7 +656,7 @@ namespace IVR_Editor.Form
 			}
 			catch(System.Exception ex)
 			{
-				Trace.WriteLine(ex.StackTrace.ToString());
+				Trace.WriteLine(ex.StackTrace);
 				throw ex;
 			}
 			#endregion function body

@@ -364,7 +364,7 @@ namespace IVR_Editor.Form
 			UpdateFileInfo updateFile;
 			for(int i=0 ; i<m_oVoiceListTableModel.Rows.Count ; i++)
 			{
-				rowVoice 		= (XPTable.Models.Row)m_oVoiceListTableModel.Rows[i];
+				rowVoice 		= m_oVoiceListTableModel.Rows[i];
 				m_strFilePath 	= rowVoice.Cells[2].Text;
 				if(m_strFilePath.Length == 0)
 					continue;

@@ -45,7 +45,7 @@ namespace IVR_Editor.Manager.Diagram
 			base.Link();
 			for(int i = 0; i < m_oAPIInfo.ResultEventList.Count; i++)
 			{
-				m_oNextDiagramList.Remove((int)((APIResultEvent)m_oAPIInfo.ResultEventList[i]).ResultDiagramId);
+				m_oNextDiagramList.Remove(((APIResultEvent)m_oAPIInfo.ResultEventList[i]).ResultDiagramId);
 			}
 		}
 
@@ -228,8 +228,8 @@ namespace IVR_Editor.Manager.Diagram
 				oXMLAttr								= oFormXmlNode.Attributes["location"];
 				string			sLocation				= oXMLAttr.Value;
 				string[]		arrTmpLoc				= sLocation.Split(',');
-				this.Location							= new Point((Int16)System.Convert.ToInt16(arrTmpLoc[0]), 
-																    (Int16)System.Convert.ToInt16(arrTmpLoc[1]));
+				this.Location							= new Point(System.Convert.ToInt16(arrTmpLoc[0]), 
+																    System.Convert.ToInt16(arrTmpLoc[1]));
 				
 				if(oFormXmlNode.Attributes["display"] != null)
 				{

@@ -103,7 +103,7 @@ namespace IVR_Editor.Manager.Diagram
 				m_nDiagramId		= Int32.Parse(nonameList[1]);
 
 				string[] noLocationList	= oFormXmlNode.Attributes["location"].Value.Split(',');
-				base.Location			= new Point((Int16)Convert.ToInt16(noLocationList[0]), (Int16)Convert.ToInt16(noLocationList[1]));
+				base.Location			= new Point(Convert.ToInt16(noLocationList[0]), Convert.ToInt16(noLocationList[1]));
 
 				if(oFormXmlNode.Attributes["display"] != null)
 				{

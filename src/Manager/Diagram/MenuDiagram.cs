@@ -543,7 +543,7 @@ namespace IVR_Editor.Manager.Diagram
 				g.DrawImage(DiagramImage.CONNECTOR_IMAGE, nCenterX - 2, rectangle.Bottom - 6);
 				g.DrawImage(DiagramImage.CONNECTOR_IMAGE, nCenterX - 2, rectangle.Top);
 			}
-			g.DrawString(DisplayName, font, Brushes.Black, (float)(rectangle.Left + 1), (float)(rectangle.Bottom + 4));
+			g.DrawString(DisplayName, font, Brushes.Black, rectangle.Left + 1, rectangle.Bottom + 4);
 		}
 	}
 }

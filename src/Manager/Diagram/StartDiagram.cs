@@ -120,7 +120,7 @@ namespace IVR_Editor.Manager.Diagram
 				oXmlAttribute			= oFormXmlNode.Attributes["location"];
 				string sLocation		= oXmlAttribute.Value;
 				string[] noLocationList	= sLocation.Split(',');
-				base.Location			= new Point((Int16)Convert.ToInt16(noLocationList[0]), (Int16)Convert.ToInt16(noLocationList[1]));
+				base.Location			= new Point(Convert.ToInt16(noLocationList[0]), Convert.ToInt16(noLocationList[1]));
 
 
 				if(oFormXmlNode.Attributes["display"] != null)

@@ -211,8 +211,7 @@ namespace IVR_Editor.Comm
 			{
 				byte[] encData_byte = new byte[data.Length];
 				encData_byte = System.Text.Encoding.UTF8.GetBytes(data);
-				string encodedData = Convert.ToBase64String(encData_byte);
-				return encodedData;
+				return Convert.ToBase64String(encData_byte);
 			}
 			catch(Exception e)
 			{

@@ -1872,8 +1872,7 @@ namespace IVR_Editor.Form
 
 					this.ClearCurrProject();
 
-					string	strProjectFile		= oFrm.ProjectPath;
-					ProjectNode oProjectNode	= m_oMainProjectManager.CreateNewProject(oFrm.ProjectName, strProjectFile, oFrm.ProjectDescription);
+					ProjectNode oProjectNode	= m_oMainProjectManager.CreateNewProject(oFrm.ProjectName, oFrm.ProjectPath, oFrm.ProjectDescription);
 					oProjectNode.ExpandAll();
 					m_tvProjectView.Nodes.Add(oProjectNode);
 					this.CreateEditPage("index");

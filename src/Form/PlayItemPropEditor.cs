@@ -205,8 +205,7 @@ namespace IVR_Editor.Form
             oDlg.Filter = "Audio Files (*.wav, *.pcm ; *.g729 ; *.alaw)|*.wav;*.pcm;*.g729;*.alaw";
             if (oDlg.ShowDialog(this) == DialogResult.OK)
             {
-                String sSelectedPath = oDlg.FileName;
-                String fileName = Path.GetFileName(sSelectedPath);
+                String fileName = Path.GetFileName(oDlg.FileName);
                 if (fileName.IndexOf(' ') >= 0)
                 {
                     MessageBox.Show(this, "Audio file name must not contains space characters", "Invalid Audio File Name", MessageBoxButtons.OK, MessageBoxIcon.Warning);

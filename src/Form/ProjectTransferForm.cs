@@ -1404,9 +1404,8 @@ namespace IVR_Editor.Form
 			if(this.InvokeRequired == true)
 			{
 				ShowProgressDelegate showprogressdel = new ShowProgressDelegate(ShowProgress);
-				ShowProgressDelegate invoketarget = showprogressdel;
                 object[] args = { nTotalFileCount, nCurrFileCount };
-				this.BeginInvoke(invoketarget, args);
+				this.BeginInvoke(showprogressdel, args);
 				return;
 			}
 
@@ -1426,10 +1425,8 @@ namespace IVR_Editor.Form
 			if(this.InvokeRequired == true)
 			{
 				ShowStatusDelegate statusdel = new ShowStatusDelegate(ShowStatus);
-				ShowStatusDelegate invoketarget = statusdel;
-
                 object[] args = { sStatus };
-				this.BeginInvoke(invoketarget, args);
+				this.BeginInvoke(statusdel, args);
 				return;
 			}
 			this.m_lbDetailStatus.Text = sStatus;

@@ -385,8 +385,7 @@ namespace IVR_Editor.Form
 							if( oTranscodingMgr.TranscodingList.Count > 0 )
 							{
 								VoiceTranscodingProcessFrm oTranscodingProcessFrm = new VoiceTranscodingProcessFrm(this.m_oframe, oTranscodingMgr);
-								DialogResult nResult = oTranscodingProcessFrm.ShowDialog(this);
-								if( nResult != DialogResult.OK ) return;
+								if( oTranscodingProcessFrm.ShowDialog(this) != DialogResult.OK ) return;
 							}
 
 							this.m_GroupTransferType.Enabled= false;
@@ -603,7 +602,6 @@ namespace IVR_Editor.Form
 		{
 			#region function body
 			string sDirPath	= "";
-			int nFileCount	= 0;
 
 			//local 처리
 			try
@@ -613,7 +611,7 @@ namespace IVR_Editor.Form
 				{
 					if( !Directory.Exists(sLocalPath) )
 					{
-						DirectoryInfo oDir = Directory.CreateDirectory(sLocalPath);
+						Directory.CreateDirectory(sLocalPath);
 					}
 					Directory.SetCurrentDirectory(sLocalPath);
 				}
@@ -636,8 +634,6 @@ namespace IVR_Editor.Form
 						oFtp.Get(sDirPath, sDirPath, true, false);
 						nCurrCount++;			
 						ShowProgress(nTotalCount, nCurrCount);
-
-						nFileCount++;
 					}
 				}
 

@@ -334,8 +334,7 @@ namespace IVR_Editor.Form
 			if(m_oOpenAudioFileDlg.ShowDialog() == DialogResult.OK)
 			{
 				String strAudioFilePath 	= m_oOpenAudioFileDlg.FileName;
-				String strTemp				= strAudioFilePath;
-				String [] strTempSplit		= strTemp.Split(new Char [] {'.'});
+				String [] strTempSplit		= strAudioFilePath.Split(new Char [] {'.'});
 				String strFileType			= strTempSplit[strTempSplit.Length - 1];
 				e.Cell.Row.Cells[2].Text = strAudioFilePath;
 				e.Cell.Row.Cells[4].Text = strFileType;

@@ -360,7 +360,7 @@ namespace IVR_Editor.Manager.Diagram
 								{
 									oPlayInfo					= new PlayInfo();
 									oPlayInfo.BargeIn			= false;
-									oPlayInfo.Source			= sParamValue = oParamXmlNode.Attributes["expr"].Value;
+									oPlayInfo.Source			= oParamXmlNode.Attributes["expr"].Value;
 									m_oPlayList.Add(oPlayInfo);
 								}
 							}

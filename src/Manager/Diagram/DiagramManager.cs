@@ -130,8 +130,7 @@ namespace IVR_Editor.Manager.Diagram
 		
 		public BaseDiagram CreateDiagram( DiagramType enDiagramType )
 		{
-            BaseDiagram oDiagram = m_oDiagramFactory.CreateDiagram(enDiagramType, this);
-			return	oDiagram;
+			return	m_oDiagramFactory.CreateDiagram(enDiagramType, this);
 		}
 
 		public int GenDiagramId()

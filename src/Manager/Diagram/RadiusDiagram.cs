@@ -611,8 +611,7 @@ namespace IVR_Editor.Manager.Diagram
         }
         else if (VariableInfo.IsConstantType(varInfo.VariableType) == false)
         {//VariableType이 Constant이 아닌 경우 존재하는 variable 인지 체크한다.
-          VariableInfo oVariable = m_oDiagramManager.GetVariableFromName(param.Variable.Name);
-          if(oVariable==null)
+          if(m_oDiagramManager.GetVariableFromName(param.Variable.Name)==null)
           {
             errorString = "The input variable ( Paramter :" + param.Name + " ) does not exist";
             buildErrorList.Add(new BuildError(DisplayName, m_nDiagramId, errorString));
@@ -654,7 +653,6 @@ namespace IVR_Editor.Manager.Diagram
         bool bIsEvenNumber        = true;
         int nUndefineCount        = 0;
         Connection con            = null;
-        string sConnectionText    = "";
 
         for (int i = 0; i < connectionList.Count; i++)
         {
@@ -662,8 +660,7 @@ namespace IVR_Editor.Manager.Diagram
           if (con.OneShapeBase == null || con.OtherShapeBase == null)
             bIsEvenNumber = false;
 
-          sConnectionText = con.Text;
-          if (sConnectionText.CompareTo("") == 0)
+          if (con.Text.CompareTo("") == 0)
             nUndefineCount++;
         }
         

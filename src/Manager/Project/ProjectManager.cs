@@ -364,9 +364,6 @@ namespace IVR_Editor.Manager.Project
 		/// </summary>
 		public ProjectNode OpenProject( string sProjectFilePath )
 		{
-			// 프로젝트 파일의 이름을 얻어 온다.
-			string sProjectFileName = Constant.GetFileNameFromPath( sProjectFilePath );
-
 			// 프로젝트의 경로를 결정한다.(프로젝트 폴더의 경로)
 			m_sProjectPath = Directory.GetParent( sProjectFilePath ).FullName;
 
@@ -379,7 +376,6 @@ namespace IVR_Editor.Manager.Project
 			XmlNodeList oParamXmlNodeList = m_oProjectXmlDoc.DocumentElement.ChildNodes;
 
 			// 프로젝트 파일의 구조를 바탕으로 해서 트리 구조체를 만든다.
-			string sParam = "";
 			string sValue = "";
 			ProjectNode childProjectNode = null;
 			for( int lI = 0; lI < oParamXmlNodeList.Count; lI++ )
@@ -473,8 +469,7 @@ namespace IVR_Editor.Manager.Project
 		public void SaveProjectFile()
 		{
 			// 프로젝트 폴더가 경로.xml문서로 저장한다.
-			string sProjectFilePath = this.ProjectFilePath;
-			XmlTextWriter oWriter = new XmlTextWriter( sProjectFilePath, Encoding.UTF8 );
+			XmlTextWriter oWriter = new XmlTextWriter( this.ProjectFilePath, Encoding.UTF8 );
 			oWriter.Formatting = Formatting.Indented;
 			try
 			{

@@ -166,7 +166,6 @@ namespace IVR_Editor.Manager.Transcoding
 		public void Process(TranscodingWork oTranscodingWork)
 		{
 			string sTransTargetDir = string.Empty;
-			string sWorkingTargetDir = string.Empty;
 
 			if( m_enTranscodingSource == TranscodingSource.ProjectVoice )
 			{
@@ -194,7 +193,6 @@ namespace IVR_Editor.Manager.Transcoding
 			else if( m_enTranscodingSource == TranscodingSource.CommonVoice )
 			{
 				sTransTargetDir = Constant.GetParentPath( oTranscodingWork.SourceFilePath );
-				sWorkingTargetDir = string.Empty;
 
 				if( oTranscodingWork.TranscodingType != TranscodingTypes.delete )
 				{

@@ -368,8 +368,8 @@ namespace IVR_Editor.Manager.Diagram
 					}
 					else if(oObjectXmlNode.Name == "filled")
 					{
-						string sTmpCondition				= "";
-						string[] arrTmp						= null;
+						string sResultEventName				= "";
+						string[] sCondTokens				= null;
 
 						for(int j = 0; j < oObjectXmlNode.ChildNodes.Count; j++)
 						{
@@ -377,10 +377,10 @@ namespace IVR_Editor.Manager.Diagram
 
 							if(oParamXmlNode.Name == "if" || oParamXmlNode.Name == "elseif")
 							{
-								arrTmp							= oParamXmlNode.Attributes["cond"].Value.Split('=');
-								sTmpCondition					= arrTmp[arrTmp.Length-1].Trim("\' ".ToCharArray());
+								sCondTokens						= oParamXmlNode.Attributes["cond"].Value.Split('=');
+								sResultEventName				= sCondTokens[sCondTokens.Length-1].Trim("\' ".ToCharArray());
 
-								oAPIResultEvent					= new APIResultEvent(sTmpCondition, GetEventDisplayText(sTmpCondition));
+								oAPIResultEvent					= new APIResultEvent(sResultEventName, GetEventDisplayText(sResultEventName));
 								oAPIResultEvent.ResultDiagramId = BaseDiagram.GetIdFromFullName(oParamXmlNode.FirstChild.Attributes["next"].Value);
 						
 								APIInfo.ResultEventList.Add(oAPIResultEvent);

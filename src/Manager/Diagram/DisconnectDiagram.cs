@@ -65,12 +65,12 @@ namespace IVR_Editor.Manager.Diagram
 		{
 			try
 			{
-				string[] nonameList	= oFormXmlNode.Attributes["id"].Value.Split('_');
-				m_sDiagramName		= nonameList[0];
-				m_nDiagramId		= Int32.Parse(nonameList[1]);
+				string[] sIdParts	= oFormXmlNode.Attributes["id"].Value.Split('_');
+				m_sDiagramName		= sIdParts[0];
+				m_nDiagramId		= Int32.Parse(sIdParts[1]);
 
-				string[] noLocationList	= oFormXmlNode.Attributes["location"].Value.Split(',');
-				base.Location			= new Point(Convert.ToInt16(noLocationList[0]), Convert.ToInt16(noLocationList[1]));
+				string[] sLocationParts	= oFormXmlNode.Attributes["location"].Value.Split(',');
+				base.Location			= new Point(Convert.ToInt16(sLocationParts[0]), Convert.ToInt16(sLocationParts[1]));
 
 				if(oFormXmlNode.Attributes["display"] != null)
 				{

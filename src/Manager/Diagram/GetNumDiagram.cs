@@ -197,10 +197,10 @@ namespace IVR_Editor.Manager.Diagram
 
 		public ArrayList GetMentList()
 		{
-			ArrayList ts	= new ArrayList();
+			ArrayList oMentList	= new ArrayList();
 			if( m_sPromptFilePath.Length > 0 )
-				ts.Add( m_sPromptFilePath );
-			return ts;
+				oMentList.Add( m_sPromptFilePath );
+			return oMentList;
 		}
 
 		/// <summary>
@@ -212,12 +212,12 @@ namespace IVR_Editor.Manager.Diagram
 
 			// m_oNextDiagramList에 입출력 예외 이벤트 관련 Diagram ID가 포함되어 있어서는 안됀다.
 			// m_oNextDiagramList는 노드의 다음 링크에 달려 있는 다음 다이어그램 ID에 대한 배열이다. (선으로만 연결된 다이어그램에 대해서만)
-			int nTemp				= -1;
+			int nNextId				= -1;
 			for( int i=m_oNextDiagramList.Count-1; i>=0; i-- )
 			{
-				nTemp				= (int)m_oNextDiagramList[i];
-				if( nTemp == this.m_oEvent.NoinputDiagramId || nTemp == this.m_oEvent.NomatchDiagramId || nTemp == this.OKDiagramId
-					|| nTemp == m_oEventDigitCondition.NextDiagramId )
+				nNextId				= (int)m_oNextDiagramList[i];
+				if( nNextId == this.m_oEvent.NoinputDiagramId || nNextId == this.m_oEvent.NomatchDiagramId || nNextId == this.OKDiagramId
+					|| nNextId == m_oEventDigitCondition.NextDiagramId )
 					m_oNextDiagramList.RemoveAt(i);
 			}
 		}
@@ -371,7 +371,7 @@ namespace IVR_Editor.Manager.Diagram
 				XmlElement oXmlFilledItem	= null;
 				XmlElement oXmlGotoItem		= null;
 				string sNextFormName		= "";
-				BaseDiagram oNextFormName	= null;
+				BaseDiagram oNextDiagram	= null;
 				//--------------------------------------
 				// 이벤트 내 DTMF 입력숫자에 따른 분기 노드의 경우 
 				//--------------------------------------
@@ -389,9 +389,9 @@ namespace IVR_Editor.Manager.Diagram
 					oXmlFilledItem.AppendChild( oXmlGotoItem );
 					// 해당 이벤트와 연결된 다음 다이얼로그의 이름
 					sNextFormName			= "";
-					oNextFormName			= m_oDiagramManager.GetDiagram( m_oEventDigitCondition.NextDiagramId );
-					if( oNextFormName != null )
-						sNextFormName		= oNextFormName.FullName;
+					oNextDiagram			= m_oDiagramManager.GetDiagram( m_oEventDigitCondition.NextDiagramId );
+					if( oNextDiagram != null )
+						sNextFormName		= oNextDiagram.FullName;
 					else
 						sNextFormName		= "NotDefined_-1";
 					oXmlAttribute			= oXmlDoc.CreateAttribute("next");
@@ -405,11 +405,11 @@ namespace IVR_Editor.Manager.Diagram
 					oXmlGotoItem			= oXmlDoc.CreateElement("goto");
 					oXmlGotoItem.InnerText	= "";
 					oXmlFilledItem.AppendChild( oXmlGotoItem );
-					oNextFormName			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
-					if( oNextFormName != null )
+					oNextDiagram			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
+					if( oNextDiagram != null )
 					{
 						oXmlAttribute		= oXmlDoc.CreateAttribute("next");
-						oXmlAttribute.Value	= "#" + oNextFormName.FullName;
+						oXmlAttribute.Value	= "#" + oNextDiagram.FullName;
 						oXmlGotoItem.Attributes.Append( oXmlAttribute );
 					}
 					else
@@ -426,13 +426,13 @@ namespace IVR_Editor.Manager.Diagram
 					//--------------------------------------
 					sNextFormName			= "";
 					// 해당 이벤트와 연결된 다음 다이얼로그의 이름
-					oNextFormName			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
-					if( oNextFormName != null )
+					oNextDiagram			= m_oDiagramManager.GetDiagram( m_nOkDiagramId );
+					if( oNextDiagram != null )
 					{
 						oXmlFilledItem		= oXmlDoc.CreateElement("goto");
 						oXmlFilledItem.InnerText	= "";
 						oXmlAttribute		= oXmlDoc.CreateAttribute("next");
-						oXmlAttribute.Value	= "#" + oNextFormName.FullName;
+						oXmlAttribute.Value	= "#" + oNextDiagram.FullName;
 						oXmlFilledItem.Attributes.Append( oXmlAttribute );
 						oXmlFilled.AppendChild( oXmlFilledItem );
 					}
@@ -466,9 +466,9 @@ namespace IVR_Editor.Manager.Diagram
 					oXmlField.AppendChild( oXmlFilled );
 
 					sNextFormName			= "";
-					oNextFormName			= m_oDiagramManager.GetDiagram( m_oEvent.NoinputDiagramId );
-					if( oNextFormName != null )
-						sNextFormName		= oNextFormName.FullName;
+					oNextDiagram			= m_oDiagramManager.GetDiagram( m_oEvent.NoinputDiagramId );
+					if( oNextDiagram != null )
+						sNextFormName		= oNextDiagram.FullName;
 					else
 						sNextFormName		= "NotDefined_-1";
 					oXmlAttribute			= oXmlDoc.CreateAttribute("next");
@@ -491,9 +491,9 @@ namespace IVR_Editor.Manager.Diagram
 
 					// 해당 이벤트와 연결된 다음 다이얼로그의 이름
 					sNextFormName			= "";
-					oNextFormName			= m_oDiagramManager.GetDiagram( m_oEvent.NomatchDiagramId );
-					if( oNextFormName != null )
-						sNextFormName		= oNextFormName.FullName;
+					oNextDiagram			= m_oDiagramManager.GetDiagram( m_oEvent.NomatchDiagramId );
+					if( oNextDiagram != null )
+						sNextFormName		= oNextDiagram.FullName;
 					else
 						sNextFormName		= "NotDefined_-1";
 					oXmlAttribute			= oXmlDoc.CreateAttribute("next");
@@ -568,14 +568,14 @@ namespace IVR_Editor.Manager.Diagram
 					}// digit 개수
 					else if( oXmlNode.Name == "field" )
 					{
-						string sDigit				= oXmlNode.Attributes["type"].Value;
-						string[] sHelper			= sDigit.Split('=');
-						this.m_nDtmfDigit			= int.Parse(sHelper[sHelper.Length-1]);
+						string sFieldType			= oXmlNode.Attributes["type"].Value;
+						string[] sTypeParts			= sFieldType.Split('=');
+						this.m_nDtmfDigit			= int.Parse(sTypeParts[sTypeParts.Length-1]);
 					}// 이벤트 분기
 					else if( oXmlNode.Name == "filled" )
 					{
 						string sDigitTemp			= "";
-						string[] sNextIdTemp		= null;
+						string[] sCondParts		= null;
 						int nDigitNextIdTemp		= -1;
 						int j						= 0;
 						for( ; j < oXmlNode.ChildNodes.Count; j++ )
@@ -583,9 +583,9 @@ namespace IVR_Editor.Manager.Diagram
 							oXmlGotoNode			= oXmlNode.ChildNodes[j];
 							if( oXmlGotoNode.Name == "if" )
 							{
-								string sTemp		= oXmlGotoNode.Attributes["cond"].Value;
-								sNextIdTemp			= sTemp.Split('=');
-								sDigitTemp			= sNextIdTemp[ sNextIdTemp.Length-1 ].Trim("' ".ToCharArray());
+								string sCond		= oXmlGotoNode.Attributes["cond"].Value;
+								sCondParts			= sCond.Split('=');
+								sDigitTemp			= sCondParts[ sCondParts.Length-1 ].Trim("' ".ToCharArray());
 								// 다이어그램의 full name 에서 ID 만 따로 추출한다.
 								nDigitNextIdTemp	= BaseDiagram.GetIdFromFullName( oXmlGotoNode.FirstChild.Attributes["next"].Value );
 								this.m_oEventDigitCondition.DTMFInput		= sDigitTemp;
@@ -711,25 +711,25 @@ namespace IVR_Editor.Manager.Diagram
 				}
 			}
 			ArrayList oConnections		= GetBottomAttachedConnectionList();
-			bool bToAndFromBreak		= true;
-			int bTextEmpty				= 0;
+			bool bIsComplete			= true;
+			int nTextEmptyCount			= 0;
 			Connection oCurConnection	= null;
 			string sText				= "";
 			for( int i=0; i < oConnections.Count; i++ )
 			{
 				oCurConnection			= (Connection)oConnections[i];
 				if( oCurConnection.OneShapeBase == null || oCurConnection.OtherShapeBase == null )
-					bToAndFromBreak		= false;
+					bIsComplete		= false;
 				sText					= oCurConnection.Text;
 				if( sText.CompareTo("") == 0 )
-					bTextEmpty++;
+					nTextEmptyCount++;
 			}
-			if( !bToAndFromBreak )
+			if( !bIsComplete )
 			{
 				sError					= "The diagram have incomplete branch link";
 				oErrors.Add( new BuildError( this.DisplayName, this.m_nDiagramId, sError ) );
 			}
-			if( bTextEmpty > 0 )
+			if( nTextEmptyCount > 0 )
 			{
 				sError					= "Unspecified branch link exist";
 				oErrors.Add( new BuildError( this.DisplayName, this.m_nDiagramId, sError ) );
@@ -760,9 +760,9 @@ namespace IVR_Editor.Manager.Diagram
 
 			if( hovered || base.IsSelected )
 			{
-				int nHalfWidth		= rectangle.Left + rectangle.Width/2;
-				g.DrawImage( DiagramImage.CONNECTOR_IMAGE, nHalfWidth - 2, rectangle.Bottom - 6 );
-				g.DrawImage( DiagramImage.CONNECTOR_IMAGE, nHalfWidth - 2, rectangle.Top );
+				int nCenterX		= rectangle.Left + rectangle.Width/2;
+				g.DrawImage( DiagramImage.CONNECTOR_IMAGE, nCenterX - 2, rectangle.Bottom - 6 );
+				g.DrawImage( DiagramImage.CONNECTOR_IMAGE, nCenterX - 2, rectangle.Top );
 			}
 			g.DrawString( DisplayName, font, Brushes.Black, rectangle.Left + 1, rectangle.Bottom + 4);
 		}

@@ -235,11 +235,11 @@ namespace IVR_Editor.Manager.Diagram
 
 				// form 요소의 아이디 속성값 설정
 				XmlAttribute attr = oFormXmlNode.Attributes["id"];
-				string[] sTmpStr = null, sValues = null;
+				string[] sIdParts = null, sValues = null;
 
-				sTmpStr = attr.Value.Split('_');
-				m_sDiagramName = sTmpStr[0];
-				m_nDiagramId = int.Parse(sTmpStr[1]);
+				sIdParts = attr.Value.Split('_');
+				m_sDiagramName = sIdParts[0];
+				m_nDiagramId = int.Parse(sIdParts[1]);
 
 				// form 요소의 location 속성값 설정
 				attr = oFormXmlNode.Attributes["location"];

@@ -417,7 +417,7 @@ namespace IVR_Editor.Manager.Diagram
 
         //Loading the Input Parameter ...
         APIParam oParam = null;
-        string tempString = string.Empty;
+        string sParamExp = string.Empty;
         oXmlNodeListChilds = oFormXmlNode.FirstChild.FirstChild.ChildNodes;
         for (int i = 0; i < oXmlNodeListChilds.Count; i++)
         {
@@ -427,9 +427,9 @@ namespace IVR_Editor.Manager.Diagram
           {
             oParam = new APIParam(oXmlNodeChild.Attributes["name"].Value);
 
-            tempString = oXmlNodeChild.Attributes["expr"].Value;
-            if (tempString.Length > 0)
-              oParam.Variable = new VariableInfo(tempString);
+            sParamExp = oXmlNodeChild.Attributes["expr"].Value;
+            if (sParamExp.Length > 0)
+              oParam.Variable = new VariableInfo(sParamExp);
 
             m_oAPIInfo.ParamList.Add(oParam);
           }
@@ -650,7 +650,7 @@ namespace IVR_Editor.Manager.Diagram
          * BottomAttach에 따른 오류처리.
          **************************************************************/
         ArrayList connectionList  = GetBottomAttachedConnectionList();
-        bool bIsEvenNumber        = true;
+        bool bIsComplete          = true;
         int nUndefineCount        = 0;
         Connection con            = null;
 
@@ -658,13 +658,13 @@ namespace IVR_Editor.Manager.Diagram
         {
           con = (Connection)connectionList[i];
           if (con.OneShapeBase == null || con.OtherShapeBase == null)
-            bIsEvenNumber = false;
+            bIsComplete = false;
 
           if (con.Text.CompareTo("") == 0)
             nUndefineCount++;
         }
         
-        if(bIsEvenNumber == false)
+        if(bIsComplete == false)
         {
           errorString = "The diagram have incomplete branch link";
           buildErrorList.Add(new BuildError(DisplayName, m_nDiagramId, errorString));

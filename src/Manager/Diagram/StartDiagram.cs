@@ -111,16 +111,16 @@ namespace IVR_Editor.Manager.Diagram
 				XmlAttribute oXmlAttribute;
         
 				oXmlAttribute		= oFormXmlNode.Attributes["id"];
-				string sDiagramName	= oXmlAttribute.Value;
-				string[] nonameList	= sDiagramName.Split('_');
+				string sFullName	= oXmlAttribute.Value;
+				string[] sIdParts	= sFullName.Split('_');
 
-				m_sDiagramName		 = nonameList[0];
-				m_nDiagramId		 = Int32.Parse(nonameList[1]);
+				m_sDiagramName		 = sIdParts[0];
+				m_nDiagramId		 = Int32.Parse(sIdParts[1]);
 
 				oXmlAttribute			= oFormXmlNode.Attributes["location"];
 				string sLocation		= oXmlAttribute.Value;
-				string[] noLocationList	= sLocation.Split(',');
-				base.Location			= new Point(Convert.ToInt16(noLocationList[0]), Convert.ToInt16(noLocationList[1]));
+				string[] sLocationParts	= sLocation.Split(',');
+				base.Location			= new Point(Convert.ToInt16(sLocationParts[0]), Convert.ToInt16(sLocationParts[1]));
 
 
 				if(oFormXmlNode.Attributes["display"] != null)

@@ -241,25 +241,25 @@ namespace IVR_Editor.Manager.Diagram
 		//
 		public bool IsValidate()
 		{
-			ArrayList bc = new ArrayList();
+			ArrayList oErrorList = new ArrayList();
 			string errStr = "";
 
 			if( m_nPrevDiagramId == -1 )
 			{
 				errStr = "The previous diagram does not exist";
-				bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+				oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 			}
 
 			if( m_nPrevLinkCount > 1 )
 			{
 				errStr = "The diagram can have only one top link";
-				bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+				oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 			}
 
 			if( m_nNextLinkCount > 0 )
 			{
 				errStr = "The transfer diagram can not have next link or diagram";
-				bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+				oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 			}
 
 			if( m_enDestType == DestinationType.Static )
@@ -267,7 +267,7 @@ namespace IVR_Editor.Manager.Diagram
 				if( m_sStaticDest.Length == 0 )
 				{
 					errStr = "The transfer destination value is not specified";
-					bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+					oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 				}
 			}
 			else
@@ -275,23 +275,23 @@ namespace IVR_Editor.Manager.Diagram
 				if( m_oAPIParam.Variable == null )
 				{
 					errStr = "The transfer destination parameter is not specified";
-					bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+					oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 				}
 				else
 				{
 					if( m_oDiagramManager.GetVariableFromName( m_oAPIParam.Variable.Name ) == null )
 					{
 						errStr = "The input buffer diagram user specify does not exist";
-						bc.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
+						oErrorList.Add( new BuildError( DisplayName, m_nDiagramId, errStr ) );
 					}
 				}
 			}
 
-			if( bc.Count > 0 )
+			if( oErrorList.Count > 0 )
 			{
-				for( int i=0; i<bc.Count; i++ )
+				for( int i=0; i<oErrorList.Count; i++ )
 				{
-					m_oDiagramManager.ErrorList.Add( bc[i] );
+					m_oDiagramManager.ErrorList.Add( oErrorList[i] );
 				}
 				return false;
 			}

@@ -148,12 +148,12 @@ namespace IVR_Editor.Comm
 		public static bool IsAlphabetNumberSet(string sText)
 		{
 			char[] chars = sText.ToCharArray();
-			char minus = (char)127;
+			char cMaxAscii = (char)127;
 			for(int count = 0; count < chars.Length; count ++)
 			{
 				if(char.IsNumber(chars[count]) == false)
 				{
-					if(chars[count] > minus)
+					if(chars[count] > cMaxAscii)
 						return false;
 				}
 			}

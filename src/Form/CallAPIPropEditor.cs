@@ -530,7 +530,7 @@ namespace IVR_Editor.Form
 				this.m_oCallApiDiagram.APIInfo.Group = oSelectedAPIInfo.Group;
 
 				//Account for parameter
-				string sParamName = "";
+				string sVariableName = "";
 
 				APIParam param = null;
 				APIParam originParam = null;
@@ -541,10 +541,10 @@ namespace IVR_Editor.Form
 					param = new APIParam(originParam.Name);
 					param.IsOption = originParam.IsOption;
 					
-					sParamName = m_oParamTableModel.Rows[i].Cells[1].Text;
-					if(sParamName.CompareTo("None") != 0)
+					sVariableName = m_oParamTableModel.Rows[i].Cells[1].Text;
+					if(sVariableName.CompareTo("None") != 0)
 					{
-						oVarInfo = m_oDiagramManager.GetVariableFromDisplayName(sParamName);
+						oVarInfo = m_oDiagramManager.GetVariableFromDisplayName(sVariableName);
 						if(oVarInfo != null)
 						{
 							param.Variable = oVarInfo.Copy();

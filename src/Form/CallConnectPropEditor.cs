@@ -839,18 +839,18 @@ namespace IVR_Editor.Form
 
 			if ( m_rbUserNotifySound.Checked )
 			{
-				bool		bFoundEmptyCell		= false;
+				bool		bFoundFilledCell		= false;
 
 				for ( int i = 0 ; i < m_oNotifyTableModel.Rows.Count ; i++ )
 				{
-					if ( i != 0 && (!bFoundEmptyCell || (m_oNotifyTableModel.Rows[i].Cells[1].Text.Length > 0 && m_oNotifyTableModel.Rows[i - 1].Cells[1].Text.Length == 0)) )
+					if ( i != 0 && (!bFoundFilledCell || (m_oNotifyTableModel.Rows[i].Cells[1].Text.Length > 0 && m_oNotifyTableModel.Rows[i - 1].Cells[1].Text.Length == 0)) )
 					{
 						MessageBox.Show(this, "Notify sound user specified must be set in order", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);					
 						return false;
 					}
 
 					if ( m_oNotifyTableModel.Rows[i].Cells[1].Text.Length > 0 )
-						bFoundEmptyCell = true;
+						bFoundFilledCell = true;
 				}
 			}
 

@@ -1618,9 +1618,9 @@ namespace IVR_Editor.Form
 
 		private void EditGraphControl_DragDrop(object sender, DragEventArgs e)
 		{
-			DiagramType eFileType		= (DiagramType)e.Data.GetData(typeof(DiagramType));
+			DiagramType eDiagramType	= (DiagramType)e.Data.GetData(typeof(DiagramType));
 			
-			BaseDiagram oBaseDiagram	= m_oMainDiagramManager.CreateDiagram(eFileType);
+			BaseDiagram oBaseDiagram	= m_oMainDiagramManager.CreateDiagram(eDiagramType);
 			oBaseDiagram.ID				= m_oMainDiagramManager.GenDiagramId();
 			oBaseDiagram.Location		= m_oCurrEditGraphControl.PointToClient(new Point(e.X, e.Y));
 
@@ -1877,10 +1877,10 @@ namespace IVR_Editor.Form
 					m_tvProjectView.Nodes.Add(oProjectNode);
 					this.CreateEditPage("index");
 
-					BaseDiagram oStartImage     = m_oMainDiagramManager.CreateDiagram(DiagramType.Start);
-					oStartImage.ID              = m_oMainDiagramManager.GenDiagramId();
-					oStartImage.Location        = new Point(m_oCurrEditGraphControl.Width/3, 10);					
-					m_oMainDiagramManager.RegisterDiagram(oStartImage);
+					BaseDiagram oStartDiagram     = m_oMainDiagramManager.CreateDiagram(DiagramType.Start);
+					oStartDiagram.ID              = m_oMainDiagramManager.GenDiagramId();
+					oStartDiagram.Location        = new Point(m_oCurrEditGraphControl.Width/3, 10);					
+					m_oMainDiagramManager.RegisterDiagram(oStartDiagram);
                     
 					this.SetProjectGUI(true);
 				}

@@ -506,10 +506,10 @@ namespace IVR_Editor.Form
 		// 변환 임시 파일 제거를 한다.
 		private void ClearTempProjectFile()
 		{
-			string projectFileName = this.m_oProjectManager.Path + "\\" + this.m_oProjectManager.ProjectDirName + ".prj.temp";
-			if(File.Exists(projectFileName))
+			string tempProjectFilePath = this.m_oProjectManager.Path + "\\" + this.m_oProjectManager.ProjectDirName + ".prj.temp";
+			if(File.Exists(tempProjectFilePath))
 			{
-				File.Delete(projectFileName);
+				File.Delete(tempProjectFilePath);
 			}
 		}
 

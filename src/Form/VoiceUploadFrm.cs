@@ -359,17 +359,17 @@ namespace IVR_Editor.Form
 		private void m_btnOk_Click(object sender, System.EventArgs e)
 		{
 			Row rowVoice;
-			String m_strFilePath;
+			String strFilePath;
 			UpdateFileInfo updateFile;
 			for(int i=0 ; i<m_oVoiceListTableModel.Rows.Count ; i++)
 			{
 				rowVoice 		= m_oVoiceListTableModel.Rows[i];
-				m_strFilePath 	= rowVoice.Cells[2].Text;
-				if(m_strFilePath.Length == 0)
+				strFilePath 	= rowVoice.Cells[2].Text;
+				if(strFilePath.Length == 0)
 					continue;
 				updateFile 				= new UpdateFileInfo();
-				updateFile.FileName 	= (String)rowVoice.Tag + Path.GetExtension(m_strFilePath);
-				updateFile.Path 		= m_strFilePath;
+				updateFile.FileName 	= (String)rowVoice.Tag + Path.GetExtension(strFilePath);
+				updateFile.Path 		= strFilePath;
 				updateFile.FileState 	= UpdateFileInfo.FileStates.UpdateFile;
 				updateFile.FileType 	= UpdateFileInfo.FileTypes.Voice;
 				m_oUploadVoiceFileInfoList.Add(updateFile);				

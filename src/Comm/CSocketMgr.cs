@@ -14,7 +14,7 @@ namespace IVR_Editor.Comm
 	public class CSocketMgr
 	{
 		private string		m_sHost			= "";
-		private int			m_nPort			= 80;
+		private int			m_nPort			= Constant.TRANSFER_DEFAULT_PORT;
 		private bool		m_bUseHttpAuth	= false;
 		private string		m_sHttpId		= "";
 		private string		m_sHttpPass		= "";

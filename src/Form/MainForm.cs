@@ -2264,10 +2264,10 @@ namespace IVR_Editor.Form
 				else
 				{
 					m_oMainProjectManager.TransferIP		= "127.0.0.1";
-					m_oMainProjectManager.TransferPort		= 80;
+					m_oMainProjectManager.TransferPort		= Constant.TRANSFER_DEFAULT_PORT;
 					m_oMainProjectManager.UseHttpAuth		= true;
 					oIniReader.Write("Transfer", "Host", "127.0.0.1");
-					oIniReader.Write("Transfer", "Port", 80);
+					oIniReader.Write("Transfer", "Port", Constant.TRANSFER_DEFAULT_PORT);
 					oIniReader.Write("Transfer", "Id", "");
 					oIniReader.Write("Transfer", "Pass", "");
 					oIniReader.Write("Transfer", "HttpId", "");

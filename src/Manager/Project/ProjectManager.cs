@@ -64,7 +64,7 @@ namespace IVR_Editor.Manager.Project
 		private string m_sTransferIP = "";
 
 		// Tranfer Port
-		private int m_nTransferPort = 80;
+		private int m_nTransferPort = Constant.TRANSFER_DEFAULT_PORT;
 
 		// Transfer Host id
 		private string m_sHttpId = "";
